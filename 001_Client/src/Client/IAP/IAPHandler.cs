@@ -1,0 +1,9 @@
+namespace Client.IAP
+{
+	public class IAPHandler
+	{
+
+		public static IPurchase Purchase = new UnitySDKPurchase();
+
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Client.Report
+{
+    public enum GoodsInteraction
+    {
+        NONE,
+        SHOW,
+        CLICK,
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Client.SocialPlatform {
+    public interface ISocialPlatform
+    {
+        void DoInitialization();
+        void LogIn(Action<string> pLogInResultCallback);
+    }
+}

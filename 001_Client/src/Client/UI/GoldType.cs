@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Client.UI {
+    public enum GoldType
+    {
+        Gold,
+        Rainbow,
+        Diamond
+    }
+}

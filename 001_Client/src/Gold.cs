@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Gold : MonoBehaviour {
+
+    void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}
