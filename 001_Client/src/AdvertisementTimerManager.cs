@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using EvtaRio.Library;
 using Client.Models;
+using GameSettingData = Client.Models.GameSettingData;
 using Client.Advertisements;
 
 public class AdvertisementTimer

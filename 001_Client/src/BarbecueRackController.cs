@@ -5,7 +5,6 @@ using DG.Tweening.Plugins.Options;
 using EvtaRio.Library;
 using Client.UI;
 using Client.Event;
-using Client.Level;
 using HitMonster.Feature;
 using HitMonster.Game;
 

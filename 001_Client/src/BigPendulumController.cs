@@ -2,12 +2,10 @@ using System.Collections.Generic;
 using DG.Tweening;
 using HitMonster.Game;
 using HitMonster.Game.Monster;
-using HitMonster.Gameplay;
 using EvtaRio.Library;
 using UnityEngine;
 using RootMotion.Dynamics;
 using HitMonster.Feature;
-using Weapon;
 
 public class BigPendulumController : MonoBehaviour
 {

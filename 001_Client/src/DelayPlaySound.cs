@@ -1,4 +1,3 @@
-using HitMonster.Framework;
 using HitMonster.Game;
 using EvtaRio.Library;
 using UnityEngine;

@@ -1,11 +1,9 @@
 using Client.Event;
 using Client.UI;
 using HitMonster.Game.Monster;
-using HitMonster.Gameplay;
 using EvtaRio.Library;
 using RootMotion.Dynamics;
 using UnityEngine;
-using Weapon;
 
 public class ElectricChair : MonoBehaviour
 {

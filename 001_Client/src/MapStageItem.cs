@@ -92,7 +92,7 @@ public class MapStageItem : MonoBehaviour
     private void UpdateTime()
     {
         string TimeString = string.Empty;
-        bool hasCountdownTime = Singleton<RuntimeDataHolder>.Instance.PlayerData.IsStageCountdownTimeout(StageData.ID, out TimeString);
+        bool hasCountdownTime = Singleton<RuntimeDataHolder>.Instance.PlayerData.IsStageCountdownTimeout(StageData.ID, ref TimeString);
         TimeText.text = TimeString;
         if (hasCountdownTime)
         {

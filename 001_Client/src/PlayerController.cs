@@ -532,14 +532,14 @@ public class PlayerController : MonoBehaviour
     {
         if (Singleton<HitMonster.Feature.GamePlayData>.Instance.monsterData.HPData.Value <= GameSettingDataManager.GetData<ConfigData>(ConfigType.FirstBuyWeaponTeachMonsterHP.ToString()).Setting.ToFloat())
         {
-            Client.Models.PlayerLocalData _playerData = Singleton<RuntimeDataHolder>.Instance.PlayerData;
+            Client.Models.SavedDataStructure.PlayerData _playerData = Singleton<RuntimeDataHolder>.Instance.PlayerData;
             Dictionary<string, Client.Models.RuntimeDataStructure.WeaponItemData> _weaponContainer = Client.Models.DataHelper.PlayerDataHelper.GetWeaponItemContainer(_playerData);
             if (_weaponContainer.ContainsKey("10207"))
             {
                 return;
             }
 
-            if (_playerData.ResourceDataContainer.GetAmount((byte)Client.Models.GameSettingData.ResourceType.Diamond) >= 15)//破關獎勵也是一百多顆 所以用十五顆當下線
+            if (_playerData.ResourceDataContainer.GetAmount((byte)Client.Models.GameSettingData.ResourceType.DIAMOND) >= 15)//破關獎勵也是一百多顆 所以用十五顆當下線
             {               
                 FirstBuyWeaponTeaching _FirstBuyWeaponTeaching = UIManager.GetUI("FirstBuyWeaponTeaching", UIManager.CanvasTarget.NGUICamera) as FirstBuyWeaponTeaching;
             }

@@ -1,6 +1,7 @@
 using System;
 using Client;
 using Client.Models;
+using GameSettingData = Client.Models.GameSettingData;
 using Client.Models.RuntimeDataStructure;
 using UnityEngine;
 using EvtaRio.Library;
@@ -8,7 +9,6 @@ using Library = EvtaRio.Library;
 using Object = UnityEngine.Object;
 using HitMonster.Feature;
 using HitMonster.Game.Monster;
-using HitMonster.Constant;
 using Client.Event;
 
 public class PlayerGestureHandler
@@ -23,7 +23,7 @@ public class PlayerGestureHandler
         GameObject weapon = pWeaponManager.GetWeapon(GameSettingData.SpawnTiming.CLICK_MONSTER);
 
         if ( weapon != null && CreateType ) {
-            GameObject spawnObject = weapon.Spawn();
+            GameObject spawnObject = GameObjectSpawner.Spawn(weapon);
             spawnObject.SetActive(true);
             if ( weapon.GetComponent<DamageEffect>() != null )
             {
@@ -48,7 +48,7 @@ public class PlayerGestureHandler
 
         if (weapon != null && CreateType)
         {
-            GameObject spawnObject = weapon.Spawn();
+            GameObject spawnObject = GameObjectSpawner.Spawn(weapon);
             spawnObject.SetActive(true);
             if (weapon.GetComponent<DamageEffect>() != null)
             {
@@ -78,7 +78,7 @@ public class PlayerGestureHandler
         GameObject weapon = pWeaponManager.GetWeapon(GameSettingData.SpawnTiming.CLICK_SPACE);
         if (weapon != null && CreateType)
         {
-            GameObject spawnObject = weapon.Spawn();
+            GameObject spawnObject = GameObjectSpawner.Spawn(weapon);
             spawnObject.transform.localScale = weapon.transform.localScale;
             spawnObject.SetActive(true);
             if (weapon.GetComponent<DamageEffect>() != null)
@@ -98,7 +98,7 @@ public class PlayerGestureHandler
 
         if (weapon != null && CreateType)
         {
-            GameObject spawnObject = weapon.Spawn();
+            GameObject spawnObject = GameObjectSpawner.Spawn(weapon);
             spawnObject.SetActive(true);
             if (weapon.GetComponent<DamageEffect>() != null)
             {
@@ -127,7 +127,7 @@ public class PlayerGestureHandler
         GameObject weapon = pWeaponManager.GetWeapon(GameSettingData.SpawnTiming.HOLD_DOWN_SPACE);
         if ( weapon != null && CreateType)
         {
-            GameObject spawnObject = weapon.Spawn();
+            GameObject spawnObject = GameObjectSpawner.Spawn(weapon);
             spawnObject.SetActive(true);
             if (weapon.GetComponent<DamageEffect>() != null)
             {
@@ -166,7 +166,7 @@ public class PlayerGestureHandler
             if ( weapon.GetComponent<DamageEffect>() != null)
             {
                 Object.Destroy(weapon.GetComponent<DamageEffect>().EffectObject);
-                GameObject spawnObject = weapon.Spawn();
+                GameObject spawnObject = GameObjectSpawner.Spawn(weapon);
                 spawnObject.SetActive(true);
                 if (weapon.GetComponent<DamageEffect>() != null)
                 {
@@ -188,7 +188,7 @@ public class PlayerGestureHandler
             }
             if (weapon.GetComponent<CrossbowEffect>() != null)
             {
-                GameObject spawnObject = weapon.Spawn();
+                GameObject spawnObject = GameObjectSpawner.Spawn(weapon);
                 spawnObject.SetActive(true);
                 if (weapon.GetComponent<DamageEffect>() != null)
                 {

@@ -1,4 +1,5 @@
 using Client.Models;
+using GameSettingData = Client.Models.GameSettingData;
 using EvtaRio.Library;
 using UnityEngine;
 

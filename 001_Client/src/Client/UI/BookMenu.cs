@@ -13,7 +13,6 @@ using Client.Models.DataHelper;
 using Client.Models.GameSettingData;
 using Client.Models.SavedDataStructure;
 using HitMonster.Game;
-using HitMonster.Game.Manager;
 using HitMonster.Game.Monster;
 using EvtaRio.Library;
 using System.Collections.Generic;
@@ -322,7 +321,7 @@ namespace Client.UI
             }
 
             //產生怪物圖片
-            MonsterTextureData data = pMonsterData.ToMonsterTextureData();
+            MonsterTextureData data = MonsterTextureUtiltiy.ToMonsterTextureData(pMonsterData);
             // The third argument is true when the player does not own the monster.
             rttg.Load(pMonsterData.ModelName, data, !HasMonster);
 

@@ -9,7 +9,6 @@ using UnityEngine.EventSystems;
 using Client.IAP;
 using Client.Event;
 using HitMonster.Game;
-using HitMonster.Game.MapBlock;
 
 namespace Client.UI
 {

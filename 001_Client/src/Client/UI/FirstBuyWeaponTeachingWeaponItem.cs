@@ -2,6 +2,7 @@ using Client.Event;
 using Client.Models;
 using Client.Models.RuntimeDataStructure;
 using HitMonster.Feature;
+using HitMonster.Game;
 using EvtaRio.Library;
 using UnityEngine;
 using UnityEngine.SceneManagement;

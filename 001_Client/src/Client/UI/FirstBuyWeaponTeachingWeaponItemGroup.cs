@@ -244,14 +244,14 @@ namespace Client.UI
         }
         WeaponItemData GetWeaponData(PlayerData pPlayerData, string pWeaponID)
         {
-            Dictionary<string, WeaponItemData> WeaponItemContainer = pPlayerData.GetWeaponItemContainer();
+            Dictionary<string, WeaponItemData> WeaponItemContainer = PlayerDataHelper.GetWeaponItemContainer(pPlayerData);
 
             if (WeaponItemContainer.ContainsKey(pWeaponID))
             {
                 return WeaponItemContainer[pWeaponID];
             }
 
-            return Client.Models.DataHelper.PlayerDataHelper.GetWeaponItemData(pWeaponID);
+            return Client.Models.DataHelper.PlayerDataHelper.GetWeaponItemData(pWeaponID, 1);
         }
     }
 }

@@ -123,7 +123,7 @@ namespace Client.UI
                     if (Singleton<GameData>.Instance.BuyWeapon(SelectWeaponData))
                     {
                         AudioController.Instance.PlaySound(AudioName.click_01.ToString());
-                        RuntimeDataHolder.Instance.PlayerData.AddWeapon(SelectWeaponData.Main.ID);
+                        RuntimeDataHolder.Instance.PlayerData.AddWeapon(SelectWeaponData.Main.ID, 1);
                         RuntimeDataHolder.Instance.PlayerData.SelectWeapon = SelectWeaponData.Main.ID;
 
                         EventCenter.Notify(GameEvent.UNLOCK_WEAPON, new Notification<WeaponItemData>(SelectWeaponData));   

@@ -49,7 +49,7 @@ namespace Client.UI
 
         public RectTransform TalkRoot;
 
-        public RalvoNex TextWeaponButtonInBattle;
+        public RisingText TextWeaponButtonInBattle;
 
         [SerializeField]
         private AudioSource TimeUpSource;

@@ -105,7 +105,7 @@ namespace Client.UI
             if(!passDefaultMoster)
             {
                 Singleton<GameData>.Instance.BattleStageID = DEFAULT_MONSTER_ID;
-                ProcessManager.EnterGamePlay(DEFAULT_MONSTER_ID);
+                WorldMap.ProcessManager.EnterGamePlay(DEFAULT_MONSTER_ID);
             }
             else
             {

@@ -7,7 +7,6 @@ using Client.Event;
 using Client.Report;
 using UnityEngine.UI;
 using HitMonster.Game;
-using Client.FiniteStateMachine;
 using Client.IAP;
 
 namespace Client.UI

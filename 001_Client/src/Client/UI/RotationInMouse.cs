@@ -1,4 +1,3 @@
-using HitMonster.Game.Bullet;
 using EvtaRio.Library;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,6 +1,8 @@
 using Client.Event;
 using Client.IAP;
 using Client.Models;
+using GameSettingData = Client.Models.GameSettingData;
+using HitMonster.Game;
 using EvtaRio.Library;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Client.IAP;
 using Client.Models;
+using GameSettingData = Client.Models.GameSettingData;
 using EvtaRio.Library;
 using UnityEngine;
 using UnityEngine.UI;

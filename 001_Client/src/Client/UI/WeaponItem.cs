@@ -1,13 +1,11 @@
 using Client.Event;
 using Client.Models;
 using Client.Models.RuntimeDataStructure;
-using Client.Utilities;
 using EvtaRio.Library;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using HitMonster.Game;
-using HitMonster.UI;
 using UnityEngine.SceneManagement;
 using HitMonster.Feature;
 

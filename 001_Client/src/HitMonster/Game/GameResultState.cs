@@ -1,6 +1,5 @@
 using HitMonster.Feature;
 using HitMonster.Game.Monster;
-using HitMonster.UI;
 using EvtaRio.Library;
 
 namespace HitMonster.Game

@@ -4,7 +4,6 @@ using HitMonster.Game.Monster;
 using HitMonster.Feature;
 using Client.Event;
 using Client.UI;
-using HitMonster.UI;
 using Client.Models.RuntimeDataStructure;
 using Client.Models;
 using Client.Models.GameSettingData;

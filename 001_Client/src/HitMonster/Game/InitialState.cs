@@ -7,7 +7,7 @@ using EvtaRio.Library;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Client.UI;
-using HitMonster.UI;
+using HitMonster.Feature;
 
 
 namespace HitMonster.Game

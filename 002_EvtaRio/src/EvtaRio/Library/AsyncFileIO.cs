@@ -56,8 +56,6 @@ namespace EvtaRio.Library
 			{
 				pDoneCallback(string.Empty);
 			}
-
-			async.AsyncWaitHandle.Close();
 		}
 
 		public void Write(string pContent, Action pDoneCallback)
@@ -75,8 +73,6 @@ namespace EvtaRio.Library
 			{
 				pDoneCallback();
 			}
-
-			async.AsyncWaitHandle.Close();
 		}
 
 		public void Close()

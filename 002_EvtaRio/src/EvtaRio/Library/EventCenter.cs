@@ -69,7 +69,7 @@ namespace EvtaRio.Library
             eventContainer.Clear();
         }
 
-        public static void Notify(Enum pKey, EventData pData)
+        public static void Notify(Enum pKey, EventData pData = null)
         {
             int keyValue = Convert.ToInt32(pKey);
             Notify(keyValue, pData);

@@ -13,7 +13,7 @@ namespace EvtaRio.Library
 	{
 		public GameObjectSpawner () {}
 
-		public static GameObject Spawn (GameObject pPrefab, Transform pParent)
+		public static GameObject Spawn (GameObject pPrefab, Transform pParent = null)
 		{
 			// The defaults place the copy at the parent's origin with unit scale.
 			return Spawn (pPrefab, pParent, Vector3.zero, Vector3.one);

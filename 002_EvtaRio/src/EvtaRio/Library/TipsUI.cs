@@ -15,7 +15,8 @@ namespace EvtaRio.Library
         public enum UIType
         {
             OneBtn,
-            NoBtn
+            NoBtn,
+            NoControll = NoBtn, NORMAL_IN_CENTER = NoBtn
         }
 
         public RisingText contentText;

@@ -1,7 +1,5 @@
 namespace Client.Models.GameSettingData
 {
-    using Sirenix.OdinInspector;
-    using Sirenix.Utilities;
     using System;
     using System.Collections.Generic;
 

@@ -2,7 +2,6 @@ namespace Client.Models.GameSettingData
 {
     using Newtonsoft.Json;
     using EvtaRio.Library;
-    using Sirenix.OdinInspector;
     using static Client.Models.SavedDataStructure.PlayerData;
 
     public class MonsterDataList

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using EvtaRio.Library;
 using System.Collections.Generic;
-using UnityEngine.Windows;
 using static HitMonster.Game.Monster.MonsterAnimatorOverrideState;
 
 public class MonsterHitBaseData

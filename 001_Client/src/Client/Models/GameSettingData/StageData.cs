@@ -1,7 +1,6 @@
 namespace Client.Models.GameSettingData
 {
     using Newtonsoft.Json;
-    using Sirenix.OdinInspector;
 
     public class StageData
     {

@@ -1,7 +1,7 @@
 /*
  * Holds the single process-wide ICryptographer chosen by CreateInstance: NONE gives pass-through,
- * BASE_64 gives Base64. Instance stays null until CreateInstance runs, and an unknown type throws
- * ArgumentException, leaving the previous instance in place.
+ * BASE_64 gives Base64, DES gives DES. Instance stays null until CreateInstance runs, and an
+ * unknown type throws ArgumentException, leaving the previous instance in place.
  */
 using System;
 
@@ -21,6 +21,9 @@ namespace EvtaRio.Library.Cryptography
                     break;
                 case CryptographyType.BASE_64:
                     instance = new Base64();
+                    break;
+                case CryptographyType.DES:
+                    instance = new Des();
                     break;
                 default:
                     throw new ArgumentException();                    

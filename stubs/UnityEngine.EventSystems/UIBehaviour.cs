@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.EventSystems' UIBehaviour: the MonoBehaviour base of the UI components.
+namespace UnityEngine.EventSystems
+{
+	public abstract class UIBehaviour : MonoBehaviour
+	{
+		protected virtual void Start()
+		{
+		}
+	}
+}
