@@ -29,7 +29,7 @@ namespace EvtaRio.Library
 		public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
 		{
 			// Any non-string token, such as a real JSON array, is rejected with a FormatException.
-			if (!(reader.Value is string)) { throw new FormatException($"Data {reader.Value} should be string type, not {reader.Value.GetType().Name} type"); }
+			if (!(reader.Value is string)) { throw new FormatException($"Data {reader.Value} should be string type, not {reader.Value?.GetType().Name} type"); }
 
 			string data = (string)reader.Value;
 
