@@ -74,7 +74,7 @@ public class MapStageItem : MonoBehaviour
 
             if (HasPass)
             {
-                ImageCoinBar.SetActive(false);
+                ImageCoinBar.SetActive(true);
                 this.UpdateTime();
             }
             else

@@ -1,6 +1,9 @@
 // Stand-in for UnityEngine.Events' UnityAction and UnityEvent: a plain list of runtime listeners
-// run in the order they were added (no persistent, inspector-wired calls).
+// run in the order they were added, after the persistent calls a prefab wires (a method of a
+// component, with an optional constant argument; see Resources.cs). A copy of the object holding
+// the event calls the copy's component.
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -9,6 +12,7 @@ namespace UnityEngine.Events
 	public class UnityEvent
 	{
 		private readonly List<UnityAction> listeners = new List<UnityAction>();
+		internal List<PersistentCall> persistentCalls = new List<PersistentCall>();
 
 		public void AddListener(UnityAction call)
 		{
@@ -28,10 +32,21 @@ namespace UnityEngine.Events
 		// Runs over a copy, so a listener may add or remove listeners while it runs.
 		public void Invoke()
 		{
+			foreach (PersistentCall call in persistentCalls.ToArray())
+			{
+				if (call.target != null) call.method.Invoke(call.target, BindingFlags.DoNotWrapExceptions, null, call.arguments, null);
+			}
 			foreach (UnityAction call in listeners.ToArray())
 			{
 				call();
 			}
 		}
+	}
+
+	internal class PersistentCall
+	{
+		public Object target;
+		public MethodInfo method;
+		public object[] arguments;
 	}
 }

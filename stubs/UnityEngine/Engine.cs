@@ -109,7 +109,11 @@ namespace UnityEngine
 			{
 				if (go.transform.parent == null) DestroyNow(go);
 			}
-			foreach (GameObject go in objects) go.destroyed = true;
+			foreach (GameObject go in objects)
+			{
+				foreach (Component c in go.components) c.destroyed = true;
+				go.destroyed = true;
+			}
 			objects.Clear();
 			coroutines.Clear();
 			invokes.Clear();

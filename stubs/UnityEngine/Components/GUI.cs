@@ -3,6 +3,8 @@
 // drawn since the last frame tick are kept, in order, for the host to read.
 using System.Collections.Generic;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Game.Tests")]
+
 namespace UnityEngine
 {
 	public sealed class GUILayoutOption

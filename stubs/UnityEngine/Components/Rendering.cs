@@ -2,9 +2,13 @@
 // MeshFilter, Material, Texture, Texture2D, Sprite and RenderSettings. Nothing is drawn: materials
 // keep the colors, textures and offsets set on them; a renderer hands out its own copies of its
 // shared materials on first use of `material`/`materials`, as Unity does; a skinned renderer bakes
-// its mesh through its bones. Textures hold no pixels, so reading one throws as an unreadable one does.
+// its mesh through its bones. A texture holds no pixels, so reading one throws as an unreadable one
+// does, unless it was given pixels as a readable one (in a prefab, a Sprite value
+// {"textureRect": {..}, "m_Texture": {"m_Width": 2, "m_Pixels": [{"r":1,"g":1,"b":1,"a":1}, ..]}},
+// rows from the bottom; reads outside are clamped, as a sprite's texture wraps).
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
 
 namespace UnityEngine
 {
@@ -121,6 +125,7 @@ namespace UnityEngine
 		public void SetColor(string name, Color value) { colors[name] = value; }
 		public void SetTexture(string name, Texture value) { textures[name] = value; }
 		public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
+		public Vector2 GetTextureOffset(string name) { Vector2 v; return offsets.TryGetValue(name, out v) ? v : Vector2.zero; }
 	}
 
 	public class Texture : Object
@@ -129,15 +134,20 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
+		[JsonProperty] int m_Width;
+		[JsonProperty] Color[] m_Pixels;
+
 		public Color GetPixel(int x, int y)
 		{
-			throw new UnityException("Texture '" + name + "' is not readable, the texture memory can not be accessed from scripts.");
+			if (m_Pixels == null) throw new UnityException("Texture '" + name + "' is not readable, the texture memory can not be accessed from scripts.");
+			int height = m_Pixels.Length / m_Width;
+			return m_Pixels[Math.Clamp(y, 0, height - 1) * m_Width + Math.Clamp(x, 0, m_Width - 1)];
 		}
 	}
 
 	public class Sprite : Object
 	{
-		Texture2D m_Texture;
+		[JsonProperty] Texture2D m_Texture;
 
 		public Rect textureRect;
 

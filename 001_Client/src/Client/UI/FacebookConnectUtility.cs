@@ -61,6 +61,7 @@ namespace Client.UI
                 {
                     UnityEngine.Debug.LogError(e.ToString());
                     UIService.ShowConfirmUI(pFailTextID);
+                    return;
                 }
 
                 UIService.ShowConfirmUI(pSuccessTextID);

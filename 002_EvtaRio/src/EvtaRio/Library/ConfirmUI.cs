@@ -17,7 +17,13 @@ namespace EvtaRio.Library
         {
             OneBtn,
             TwoBtn,
-            NoControll, YESNO, CommonTwoButton, OKCANCEL, SHOW_TEXT_YES_NO, BuyWeapon, OK = OneBtn,
+            NoControll,
+            YESNO,
+            CommonTwoButton,
+            OKCANCEL,
+            SHOW_TEXT_YES_NO,
+            BuyWeapon,
+            OK = OneBtn,
         }
 
         public RisingText contentText;

@@ -16,7 +16,8 @@ namespace EvtaRio.Library
         {
             OneBtn,
             NoBtn,
-            NoControll = NoBtn, NORMAL_IN_CENTER = NoBtn
+            NoControll = NoBtn,
+            NORMAL_IN_CENTER = NoBtn
         }
 
         public RisingText contentText;
