@@ -16,6 +16,7 @@ public class testMenu : MonoBehaviour
     {
         // The same index key is used for both GameData and GameSettingDataManager lookups.
         StageData stageData = Singleton<GameData>.Instance.GetStageData(index);
+        Singleton<GameData>.Instance.BattleStageID = index;
 
         // Stored before loading starts, so GamePlayData already holds the monster IDs when the
         // scenes load.

@@ -59,6 +59,7 @@ public class MonsterTalkController : MonoBehaviour
     {
         TalkIng();
         monsterTalk = Instantiate<MonsterTalk>(monsterTalkPrefab, Singleton<GamePlayData>.Instance.gameHUD.TalkRoot);
+        monsterTalk.gameObject.SetActive(true);
         monsterTalk.StartTalking(_text, Anchor, TalkEnd);
     }
 
