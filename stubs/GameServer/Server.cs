@@ -64,7 +64,13 @@ namespace GameServer
 				{
 					return;
 				}
-				ThreadPool.QueueUserWorkItem(_ => Answer(context));
+				ThreadPool.QueueUserWorkItem(_ =>
+				{
+					// A reply still being written when the server stops has nobody to go to.
+					try { Answer(context); }
+					catch (ObjectDisposedException) { }
+					catch (HttpListenerException) { }
+				});
 			}
 		}
 

@@ -2,6 +2,8 @@
 // Host starts it.
 using System;
 using System.IO;
+using System.Reflection;
+using EvtaRio.Library;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -13,6 +15,17 @@ namespace Game.Tests
 		{
 			Engine.ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
 			Host.Scenes.Register();
+			// A new run of the program: the game's shared plain-class instances start afresh.
+			foreach (Type type in typeof(GameData).Assembly.GetTypes())
+			{
+				Type singleton = type.BaseType;
+				if (singleton != null && singleton.IsGenericType && singleton.GetGenericTypeDefinition() == typeof(Singleton<>))
+				{
+					singleton.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+				}
+			}
+			EventCenter.Clear();
+			typeof(LocalizationManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		}
 
 		// Boots from the start scene until the given scene is the active one.

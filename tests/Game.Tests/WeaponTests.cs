@@ -18,18 +18,21 @@ namespace Game.Tests
 		static readonly Vector3 Space = new Vector3(150f, 1700f, 0f);
 
 		[Theory]
-		[InlineData("10102", "Axe", "click monster", false)]
-		[InlineData("10301", "ElectricShock", "click space", true)]
-		[InlineData("10302", "Grenade", "click space", false)]
-		[InlineData("10208", "Flamethrower", "hold space", false)]
-		[InlineData("10103", "Knife", "swipe", false)]
-		[InlineData("10207", "Bullet", "none", false)]
-		[InlineData("10401", "CircularSaw", "none", false)]
-		[InlineData("10104", "Sword", "click monster", false)]
-		[InlineData("10105", "WoodenDummy", "none", false)]
-		[InlineData("10303", "Icicle", "click space", true)]
-		[InlineData("10304", "Meteor", "hold space", false)]
-		public void EachWeaponKind_IsSpawnedByItsGesture_AndLandsAHit(string pWeaponId, string pModel, string pGesture, bool pTrigger)
+		[InlineData("10102", "Axe", "click monster", "OnCollisionEnter")]
+		[InlineData("10301", "ElectricShock", "click space", "OnTriggerEnter")]
+		[InlineData("10302", "Grenade", "click space", "OnCollisionEnter")]
+		[InlineData("10208", "Flamethrower", "hold space", "OnCollisionEnter")]
+		[InlineData("10103", "Knife", "swipe", "OnCollisionEnter")]
+		[InlineData("10207", "Bullet", "none", "OnCollisionEnter")]
+		[InlineData("10401", "CircularSaw", "none", "OnCollisionEnter")]
+		[InlineData("10104", "Sword", "click monster", "OnCollisionEnter")]
+		[InlineData("10105", "WoodenDummy", "none", "OnCollisionEnter")]
+		[InlineData("10303", "Icicle", "click space", "OnTriggerEnter")]
+		[InlineData("10304", "Meteor", "hold space", "OnCollisionEnter")]
+		[InlineData("10106", "Arrow", "swipe", "OnCollisionEnter")]
+		[InlineData("10305", "FireColumn", "click space", "OnTriggerEnter")]
+		[InlineData("10306", "PoisonGas", "click space", "OnTriggerStay")]
+		public void EachWeaponKind_IsSpawnedByItsGesture_AndLandsAHit(string pWeaponId, string pModel, string pGesture, string pMessage)
 		{
 			MonsterController monster = EnterStage();
 			EventCenter.Notify(GameEvent.CHANGE_WEAPON, new Notification<WeaponItemData>(PlayerDataHelper.GetWeaponItemData(pWeaponId, 1)));
@@ -49,8 +52,8 @@ namespace Game.Tests
 			}
 			Engine.Step(20);
 			EnterCollision weapon = Object.FindObjectsOfType<EnterCollision>().Last(e => e.gameObject.activeInHierarchy && e.transform.root.name.StartsWith(pModel));
-			if (pTrigger) weapon.gameObject.SendMessage("OnTriggerEnter", monster.puppetMasterHead.GetComponent<Collider>());
-			else Touch(weapon, monster.puppetMasterHead);
+			if (pMessage == "OnCollisionEnter") Touch(weapon, monster.puppetMasterHead);
+			else weapon.gameObject.SendMessage(pMessage, monster.puppetMasterHead.GetComponent<Collider>());
 			Assert.True(monster.monsterData.HPData.Value < 100, pWeaponId);
 			Engine.SetPointer(Space, false);
 			Engine.Step();
