@@ -21,5 +21,6 @@ public class ContinuedDamageEffect : MonoBehaviour
     private void OnMonsterStay(Collider pMonsterCollider)
     {
         Debug.Log("Damage: " + this.Damage);
+        HitMonster.Game.Monster.MonsterController.Instance.OnHurt(-this.Damage, pMonsterCollider.name, HitMonster.Feature.GamePlayData.Instance.playerController.WeaponData, true);
     }
 }

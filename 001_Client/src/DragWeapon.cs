@@ -30,7 +30,7 @@ public class DragWeapon : MonoBehaviour
     private void FollowMouse()
     {
         Vector3 _mousePos = Input.mousePosition; // 获取鼠标位置  
-        Vector3 _mousePos_One = _mousePos + new Vector3(1, 1, 0);
+        Vector3 _mousePos_One = _mousePos + new Vector3(1, 1, -Camera.main.transform.position.z);
         _mousePos_One = Camera.main.ScreenToWorldPoint(_mousePos_One); // 将_mousePos转换到3D空间中（世界坐标）  
         _mousePos_One.z = 0;
         gameObject.transform.position  = Vector3.Lerp(gameObject.transform.position, _mousePos_One , 10 * Time.deltaTime);

@@ -43,6 +43,7 @@ public class FollowMouse : MonoBehaviour
             if (mouseDownFirstLayer != LayerMask.NameToLayer("MonsterLayer"))
             {
                 var pos = Input.mousePosition;
+                pos.z = -Camera.main.transform.position.z;
                 pos = Camera.main.ScreenToWorldPoint(pos);
                 pos.z = lockZ;
                 pos.y -= Fix;

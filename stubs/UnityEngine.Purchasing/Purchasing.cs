@@ -1,7 +1,10 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): initializes at once with the products it is given
 // and answers every purchase unpaid (OnPurchaseFailed with PaymentDeclined). No store is reached.
 // Only tests may set UnityPurchasing.AnswerPaid, to have purchases answered paid (ProcessPurchase with a receipt).
+// The store's listing of the products (what its console holds) is Resources/IAPProductCatalog.json:
+// {"<product id>": {"Title": ..., "Description": ..., "Price": <localized price string>}}.
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace UnityEngine.Purchasing
 {
@@ -72,7 +75,7 @@ namespace UnityEngine.Purchasing
 		}
 	}
 
-	// No store answers here, so the title is the product id and there is no description or price.
+	// From the store's listing; a product not listed has its id as title and no description or price.
 	public class ProductMetadata
 	{
 		public string localizedTitle { get; internal set; }
@@ -88,10 +91,10 @@ namespace UnityEngine.Purchasing
 		public string receipt { get; internal set; }
 		public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
 
-		internal Product(ProductDefinition definition)
+		internal Product(ProductDefinition definition, JToken listing)
 		{
 			this.definition = definition;
-			metadata = new ProductMetadata { localizedTitle = definition.id, localizedDescription = "", localizedPriceString = "" };
+			metadata = new ProductMetadata { localizedTitle = (string)listing?["Title"] ?? definition.id, localizedDescription = (string)listing?["Description"] ?? "", localizedPriceString = (string)listing?["Price"] ?? "" };
 		}
 	}
 
@@ -138,13 +141,15 @@ namespace UnityEngine.Purchasing
 		/// <summary>For tests only: when true, purchases are answered paid instead of unpaid.</summary>
 		public static bool AnswerPaid;
 
-		// Initializes at once with the builder's products and reports it to the listener.
+		// Initializes at once with the builder's products, described by the store's listing, and reports it to the listener.
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{
 			StoreController controller = new StoreController(listener);
+			TextAsset catalog = Resources.Load<TextAsset>("IAPProductCatalog");
+			JObject listing = catalog == null ? new JObject() : JObject.Parse(catalog.text);
 			foreach (ProductDefinition definition in builder.products)
 			{
-				controller.products.Add(new Product(definition));
+				controller.products.Add(new Product(definition, listing[definition.id]));
 			}
 			listener.OnInitialized(controller, new ExtensionProvider());
 		}

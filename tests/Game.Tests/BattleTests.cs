@@ -206,14 +206,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void WithDiamondsFor10207_TheFirstPurchaseTeachingShowsOnceTheMonsterIsLow()
+		public void WithDiamondsFor10207_TheFirstPurchaseTeachingShowsOnceTheMonsterIsLow_AndBuysItThroughItsMenu()
 		{
 			MonsterController monster = EnterStage();
 			monster.monsterData.HPData.SetValue(55);
 			Tap(OnScreen(monster.puppetMasterHead));
 			Assert.Null(Object.FindObjectOfType<FirstBuyWeaponTeaching>());
 			Touch(Spawned("Hand")[0], monster.puppetMasterHead);
-			Assert.True(Object.FindObjectOfType<FirstBuyWeaponTeaching>().gameObject.activeInHierarchy);
+			FirstBuyWeaponTeaching teaching = Object.FindObjectOfType<FirstBuyWeaponTeaching>();
+			Assert.True(teaching.gameObject.activeInHierarchy);
+
+			int diamonds = PlayerDataHelper.GetResourceAmount(RuntimeDataHolder.Instance.PlayerData, ResourceType.DIAMOND);
+			teaching.transform.Find("OpenWeaponMenu").GetComponent<Button>().onClick.Invoke();
+			Transform menu = teaching.transform.Find("WeaponMenu");
+			Engine.Step();
+			menu.Find("GroupButtons/Group1").GetComponent<Toggle>().isOn = true;
+			menu.GetComponent<FirstBuyWeaponTeachingWeaponMenu>().OnGroup(1);
+			Engine.Step();
+			menu.Find("Items/Grid").GetComponentsInChildren<Button>().Single(b => b.enabled).onClick.Invoke();
+			Assert.Equal(LocalizationManager.Instance.GetLocalizedString(50207), menu.Find("CommonText").GetComponent<Text>().text);
+			menu.Find("BuyOrUse").GetComponent<Button>().onClick.Invoke();
+			UIManager.GetUI("ConfirmUI").transform.Find("Confirm").GetComponent<Button>().onClick.Invoke();
+			Assert.True(RuntimeDataHolder.Instance.PlayerData.HasWeapon("10207"));
+			Assert.Equal(diamonds - 15, PlayerDataHelper.GetResourceAmount(RuntimeDataHolder.Instance.PlayerData, ResourceType.DIAMOND));
+			Assert.Equal("10207", Singleton<GamePlayData>.Instance.playerController.WeaponData.ID);
 		}
 	}
 }

@@ -25,6 +25,7 @@ namespace Game.Tests
 				}
 			}
 			EventCenter.Clear();
+			Client.Advertisements.AdvertisementsHandler.Ads = new Client.Advertisements.JallaTecSDKAdvertisements();
 			typeof(LocalizationManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		}
 

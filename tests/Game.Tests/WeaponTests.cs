@@ -32,6 +32,9 @@ namespace Game.Tests
 		[InlineData("10106", "Arrow", "swipe", "OnCollisionEnter")]
 		[InlineData("10305", "FireColumn", "click space", "OnTriggerEnter")]
 		[InlineData("10306", "PoisonGas", "click space", "OnTriggerStay")]
+		[InlineData("10551", "Ballista", "swipe", "OnTriggerEnter")]
+		[InlineData("10552", "BigPendulum", "none", "OnTriggerEnter")]
+		[InlineData("10554", "Tornado", "click space", "OnTriggerStay")]
 		public void EachWeaponKind_IsSpawnedByItsGesture_AndLandsAHit(string pWeaponId, string pModel, string pGesture, string pMessage)
 		{
 			MonsterController monster = EnterStage();
@@ -64,6 +67,99 @@ namespace Game.Tests
 		{
 			EventCenter.Notify(GameEvent.CHANGE_WEAPON, new Notification<WeaponItemData>(PlayerDataHelper.GetWeaponItemData(pWeaponId, 1)));
 			Engine.Step();
+		}
+
+		// The trap mine sets off its blast at once, the landmine only once it has landed on the floor,
+		// the bomb by turning into the blast; the blast is what hurts the monster.
+		[Theory]
+		[InlineData("10501", "TrapMine", false)]
+		[InlineData("10502", "Landmine", true)]
+		[InlineData("10504", "Bomb", false)]
+		public void AWeaponSettingOffABlastOnContact_HurtsTheMonsterWithTheBlast(string pWeaponId, string pModel, bool pArmsOnTheFloor)
+		{
+			MonsterController monster = EnterStage();
+			Select(pWeaponId);
+			Tap(Space);
+			DamageEffect weapon = Spawned(pModel).Single();
+			if (pArmsOnTheFloor)
+			{
+				Touch(weapon, GameObject.Find("GamePlaySite"));
+				Engine.Step();
+			}
+			Touch(weapon, monster.puppetMasterHead);
+			Assert.Equal(100, monster.monsterData.HPData.Value);
+			Touch(Object.FindObjectsOfType<DamageEffect>().Single(d => d.name == "Blast(Clone)"), monster.puppetMasterHead);
+			Assert.True(monster.monsterData.HPData.Value < 100, pWeaponId);
+		}
+
+		[Fact]
+		public void TheNeedleTimeBomb_BurstsIntoEightNeedlesWhenItsTimeIsUp_AndANeedleHits()
+		{
+			MonsterController monster = EnterStage();
+			Select("10503");
+			Tap(Space);
+			Assert.Single(Spawned("NeedleTimeBomb"));
+			Engine.Step(60);
+			Assert.Empty(Spawned("NeedleTimeBomb"));
+			DamageEffect[] needles = Object.FindObjectsOfType<DamageEffect>().Where(d => d.name == "Needle(Clone)").ToArray();
+			Assert.Equal(8, needles.Length);
+			Touch(needles[0], monster.puppetMasterHead);
+			Assert.True(monster.monsterData.HPData.Value < 100);
+		}
+
+		[Fact]
+		public void TheSpikedBall_IsDraggedByThePointerOntoTheMonster_AndHitsIt()
+		{
+			MonsterController monster = EnterStage();
+			Select("10505");
+			DragWeapon ball = Object.FindObjectOfType<DragWeapon>();
+			Engine.SetPointer(Space, true);
+			Engine.Step();
+			Vector3 head = OnScreen(monster.puppetMasterHead);
+			head.z = 0f; // a pointer position has no depth
+			Engine.SetPointer(head, true);
+			Engine.Step(30);
+			Assert.Equal(LayerMask.NameToLayer("DragWeapon"), ball.gameObject.layer);
+			Assert.True(Vector3.Distance(ball.transform.position, monster.puppetMasterHead.transform.position) < 0.1f);
+			Touch(ball, monster.puppetMasterHead);
+			Assert.True(monster.monsterData.HPData.Value < 100);
+			Engine.SetPointer(Space, false);
+			Engine.Step();
+			Assert.Equal(LayerMask.NameToLayer("Weapon"), ball.gameObject.layer);
+		}
+
+		// The turret rises to the ceiling and sweeps; a monster in its sight stops it and it fires bullets at it.
+		[Fact]
+		public void TheTurret_FiresBulletsAtTheMonsterInItsSight()
+		{
+			MonsterController monster = EnterStage();
+			Select("10555");
+			Engine.Step(40);
+			Object.FindObjectOfType<TurretController>().enterTrigger.SendMessage("OnTriggerEnter", monster.puppetMasterHead.GetComponent<Collider>());
+			Engine.Step(10);
+			FlyingObject[] bullets = Object.FindObjectsOfType<FlyingObject>().Where(f => f.name.StartsWith("Bullet")).ToArray();
+			Assert.NotEmpty(bullets);
+			Touch(bullets[0], monster.puppetMasterHead);
+			Assert.True(monster.monsterData.HPData.Value < 100);
+		}
+
+		// Held from empty space, the magnifier follows the pointer with its lens shown, and burns the monster once the lens is over it.
+		[Fact]
+		public void TheMagnifier_BurnsTheMonsterUnderItsLensWhileThePointerIsHeld()
+		{
+			MonsterController monster = EnterStage();
+			Select("10553");
+			Engine.SetPointer(Space, true);
+			Engine.Step(20);
+			Assert.Equal(100, monster.monsterData.HPData.Value);
+			Vector3 head = OnScreen(monster.puppetMasterHead);
+			Engine.SetPointer(new Vector3(head.x, head.y, 0f), true);
+			Engine.Step(20);
+			Assert.True(monster.monsterData.HPData.Value < 100);
+			int hp = monster.monsterData.HPData.Value;
+			Engine.SetPointer(Space, false);
+			Engine.Step(20);
+			Assert.Equal(hp, monster.monsterData.HPData.Value);
 		}
 
 		[Fact]
@@ -100,6 +196,8 @@ namespace Game.Tests
 			Assert.False(chair.Damage.gameObject.activeSelf);
 			Object.FindObjectOfType<ChairUIController>().transform.Find("Hurt").GetComponent<Button>().onClick.Invoke();
 			Assert.True(chair.Damage.gameObject.activeSelf);
+			for (int i = 0; i < 16; i++, Engine.Step()) chair.Damage.SendMessage("OnTriggerStay", monster.puppetMasterRoot.GetComponent<Collider>());
+			Assert.Equal(95, monster.monsterData.HPData.Value);
 		}
 	}
 }

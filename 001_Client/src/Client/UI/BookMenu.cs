@@ -168,6 +168,7 @@ namespace Client.UI
 
             // Reloads both countdowns so a reopened book starts a full cooldown.
             GetTalkTime();
+            OnLanguageChange(null);
         }
 
         //取得下次說話間隔的時間&開始說話但閒置太久的時間
