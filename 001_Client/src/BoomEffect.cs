@@ -74,6 +74,7 @@ public class BoomEffect : MonoBehaviour
             }
             BoomCollider.gameObject.SetActive(true);
             hurtType = true;
+            StartCoroutine(DestroyGameObject());
         }
     }
 

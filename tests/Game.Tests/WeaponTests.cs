@@ -107,6 +107,22 @@ namespace Game.Tests
 			Assert.True(monster.monsterData.HPData.Value < 100);
 		}
 
+		// The grenade's blast opens when its fuse is out, and the grenade is gone half a second later.
+		[Fact]
+		public void TheGrenade_BlowsUpWhenItsFuseIsOut_AndIsRemovedAfterTheBlast()
+		{
+			EnterStage();
+			Select("10302");
+			Tap(Space);
+			BoomEffect grenade = Object.FindObjectsOfType<BoomEffect>().Single(b => b.gameObject.activeInHierarchy);
+			GameObject blast = grenade.transform.Find("Boom").gameObject;
+			Assert.False(blast.activeSelf);
+			Engine.Step(16);
+			Assert.True(blast.activeSelf);
+			Engine.Step(16);
+			Assert.True(grenade == null);
+		}
+
 		[Fact]
 		public void TheSpikedBall_IsDraggedByThePointerOntoTheMonster_AndHitsIt()
 		{
