@@ -14,12 +14,6 @@ namespace Game.Tests
 	{
 		private static Transform Find(string pPath) { return UIManager.GetUI("MapHUD").transform.Find(pPath); }
 
-		private static void Press(Transform pButton) { pButton.GetComponent<Button>().onClick.Invoke(); }
-
-		private static string Label(Transform pText) { return pText.GetComponent<Text>().text; }
-
-		private static string Text(int pID) { return LocalizationManager.Instance.GetLocalizedString(pID); }
-
 		private static RenderToTextureGroup Preview()
 		{
 			RenderToTextureGroup preview = Object.FindObjectOfType<RenderToTextureGroup>();

@@ -15,8 +15,6 @@ namespace Game.Tests
 
 		private static string Label(string pButton) { return Confirm.transform.Find(pButton + "/Text").GetComponent<RisingText>().text; }
 
-		private static string Text(int pID) { return LocalizationManager.Instance.GetLocalizedString(pID); }
-
 		[Fact]
 		public void ConfirmUI_ReturnsItsValueThroughThePressedButton()
 		{

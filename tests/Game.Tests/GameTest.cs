@@ -6,6 +6,7 @@ using System.Reflection;
 using EvtaRio.Library;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 namespace Game.Tests
 {
@@ -28,6 +29,13 @@ namespace Game.Tests
 			Client.Advertisements.AdvertisementsHandler.Ads = new Client.Advertisements.JallaTecSDKAdvertisements();
 			typeof(LocalizationManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		}
+
+		// A press on a view's button, a text shown and a localized text, as the tests of the views read them.
+		protected static void Press(Transform pButton) { pButton.GetComponent<Button>().onClick.Invoke(); }
+
+		protected static string Label(Transform pText) { return pText.GetComponent<Text>().text; }
+
+		protected static string Text(int pID) { return LocalizationManager.Instance.GetLocalizedString(pID); }
 
 		// Boots from the start scene until the given scene is the active one.
 		protected void BootTo(string pScene, int pMaxFrames = 300)

@@ -13,8 +13,6 @@ namespace Game.Tests
 {
 	public class GiftTests : GameTest
 	{
-		private static void Press(Transform pButton) { pButton.GetComponent<Button>().onClick.Invoke(); }
-
 		// Steps 5-second frames until the map's gift grid holds a gift or the given time has passed.
 		private static Transform WaitForGift(Transform pGrid, float pUntil)
 		{

@@ -24,8 +24,6 @@ namespace Game.Tests
 
 		private static Transform Find(string pPath) { return UIManager.GetUI("MapHUD").transform.Find(pPath); }
 
-		private static void Press(Transform pButton) { pButton.GetComponent<Button>().onClick.Invoke(); }
-
 		private static Transform Stage(string pID) { return Find("MapRoot/MapMenu(Clone)/Container/MapStageItem(Clone)_" + pID); }
 
 		private static string Sound() { return AudioController.Instance.GetComponents<AudioSource>()[1].clip?.name; }
