@@ -190,8 +190,8 @@ public class MapMenu : BaseUI
 
         ShowAction = ShowFindNewStage_Old_0;
         MapStageItem mapStageItem = null;
-        if (dirMapStageItem.TryGetValue(Singleton<GameData>.Instance.FirsetWinStageID, out mapStageItem))
-            mapStageItem.ImageCoinBar.SetActive(false);
+        mapStageItem = dirMapStageItem[Singleton<GameData>.Instance.FirsetWinStageID];
+        mapStageItem.ImageCoinBar.SetActive(false);
 
         if (!string.IsNullOrEmpty(UnLockStageID))
         {

@@ -74,7 +74,7 @@ public class MapStageItem : MonoBehaviour
 
             if (HasPass)
             {
-                ImageCoinBar.SetActive(true);
+                ImageCoinBar.SetActive(false);
                 this.UpdateTime();
             }
             else

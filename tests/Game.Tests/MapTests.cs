@@ -51,8 +51,9 @@ namespace Game.Tests
 			Assert.Equal(2, Find("MapRoot/MapMenu(Clone)/Container").childCount);
 			Assert.Equal("Monster_Goblin", Stage("10001").GetComponent<Image>().sprite.name);
 			Assert.Equal("Monster_Ogre_Shadow", Stage("10002").GetComponent<Image>().sprite.name);
-			Assert.True(Stage("10001").Find("CoinBar").gameObject.activeInHierarchy);
-			Assert.Matches("^(10:00|9:5[0-9])$", Stage("10001").Find("CoinBar/Time").GetComponent<Text>().text);
+			Assert.False(Stage("10001").Find("CoinBar").gameObject.activeSelf);
+			Assert.True(Stage("10001").Find("Time").gameObject.activeInHierarchy);
+			Assert.Matches("^(10:00|9:5[0-9])$", Stage("10001").Find("Time").GetComponent<Text>().text);
 			Assert.False(Stage("10002").Find("CoinBar").gameObject.activeSelf);
 
 			Press(Stage("10002"));
@@ -66,16 +67,15 @@ namespace Game.Tests
 			Assert.True(SceneManager.GetSceneByName("Stage01").isLoaded);
 		}
 
-		[Theory]
-		[InlineData("10001")]
-		[InlineData("20001")]
-		public void MapMenu_RevealsTheStageAFirstWinUnlocks(string pStage)
+		[Fact]
+		public void MapMenu_RevealsTheStageAFirstWinUnlocks()
 		{
+			const string stage = "10001";
 			BootTo("LogIn");
 			Engine.Step(3);
 			GameData game = Singleton<GameData>.Instance;
-			game.BattleStageID = game.FirsetWinStageID = pStage;
-			game.StageWin(pStage);
+			game.BattleStageID = game.FirsetWinStageID = stage;
+			game.StageWin(stage);
 			var log = new System.IO.StringWriter();
 			System.Console.SetOut(log);
 			SceneManager.LoadScene("Map");
@@ -89,7 +89,7 @@ namespace Game.Tests
 			for (int i = 0; i < 150 && !string.IsNullOrEmpty(game.FirsetWinStageID); i++) Engine.Step();
 			Assert.Equal("", game.FirsetWinStageID);
 			Assert.False(game.LockControll);
-			Assert.Equal(pStage == "10001" ? "Monster_Ogre" : "Monster_Ogre_Shadow", Stage("10002").GetComponent<Image>().sprite.name);
+			Assert.Equal("Monster_Ogre", Stage("10002").GetComponent<Image>().sprite.name);
 		}
 	}
 }

@@ -76,7 +76,7 @@ namespace EvtaRio.Library
         /// A null or empty label falls back to the localized default. If the lookup also returns
         /// empty, the label keeps whatever text it had before.
         /// </summary>
-        public void SetUI(UIType uiType, string pText, object pParam, Action<object> pOnConfirmBtnCallback, string confirmBtnText, Action<object> pOnCancelBtnCallback = null, string cancelBtnText = "")
+        public void SetUI(UIType uiType, string pText, object pParam = null, Action<object> pOnConfirmBtnCallback = null, string confirmBtnText = "", Action<object> pOnCancelBtnCallback = null, string cancelBtnText = "")
         {
             if (uiType == UIType.OneBtn) cancelBtnGobj.SetActive(false);
             else cancelBtnGobj.SetActive(true);
