@@ -1,7 +1,8 @@
 // The start: points the engine stand-in at the game's scenes, loads the start scene and runs
 // frames (default 300, or the number given as the first argument); the log goes to the console.
 // With "play" as the second argument, Play is pressed on the log-in screen a second after it shows,
-// as a player would, which enters the first stage.
+// as a player would, which enters the first stage. With a scene's name instead (a test panel's, see
+// Scenes), that scene loads instead of the start scene, and the labels its last frame drew are printed.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -13,8 +14,9 @@ namespace Host
 		{
 			int frames = args.Length > 0 ? int.Parse(args[0]) : 300;
 			Scenes.Register();
-			SceneManager.LoadScene(Scenes.START);
 			bool play = args.Length > 1 && args[1] == "play";
+			string scene = args.Length > 1 && !play ? args[1] : Scenes.START;
+			SceneManager.LoadScene(scene);
 			int logInFrames = 0;
 			for (int i = 0; i < frames; i++)
 			{
@@ -26,6 +28,7 @@ namespace Host
 					play = false;
 				}
 			}
+			if (scene != Scenes.START) foreach (string label in GUILayout.labels) System.Console.WriteLine(label);
 		}
 	}
 }

@@ -1,6 +1,18 @@
 // The host's part of the game: the scenes the engine stand-in loads, each with the root objects
 // its code needs (Unity's scene files are not here). Registration order is the build order.
+// The first commit's test panels each get a scene of their own, named after the panel's class.
+using Action = System.Action;
+using Type = System.Type;
+using System.Collections;
+using Client.Models.GameSettingData;
+using EvtaRio.Library;
+using HitMonster.Feature;
+using HitMonster.Game;
+using HitMonster.Game.Monster;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -23,6 +35,79 @@ namespace Host
 			Engine.RegisterScene(GAME_PLAY, BuildGamePlay);
 			Engine.RegisterScene("Stage01", BuildStage);
 			Engine.RegisterScene("Stage02", BuildStage);
+
+			foreach (Type panel in new[] { typeof(TestVersion), typeof(TestClipboard), typeof(TestFacebook), typeof(TestAdmob), typeof(TestAdvertisements), typeof(TestCMPlaySDK), typeof(TestWeaponItems), typeof(TestAsyncFileIO), typeof(TestSavedData), typeof(TestSavedDataManager), typeof(TestDataTransmission) })
+			{
+				Engine.RegisterScene(panel.Name, () => new GameObject(panel.Name).AddComponent(panel));
+			}
+			Engine.RegisterScene(nameof(TestLoadScene), () =>
+			{
+				StartUp();
+				TestLoadScene panel = new GameObject(nameof(TestLoadScene)).AddComponent<TestLoadScene>();
+				AddButton(panel.transform, "ChangeScene", panel.OnChangScene);
+				AddButton(panel.transform, "Reset", panel.OnReset);
+			});
+			Engine.RegisterScene(nameof(testMenu), () =>
+			{
+				StartUp();
+				testMenu panel = new GameObject(nameof(testMenu)).AddComponent<testMenu>();
+				foreach (string stage in new[] { "10001", "10002" }) AddButton(panel.transform, stage, () => panel.OnButtonDown(stage));
+			});
+			Engine.RegisterScene(nameof(TestChangeMonster), () => BuildInBattle(() =>
+			{
+				GamePlayData play = Singleton<GamePlayData>.Instance;
+				MonsterController first = play.monsterController;
+				// Stage 10002's monster beside the battle's, spawned as the battle spawns its own.
+				play.MonsterID = Singleton<GameData>.Instance.GetStageData("10002").MonsterIDs;
+				play.InitMonsterData();
+				Singleton<GameObjectHolder>.Instance.InitializeMonster();
+				TestChangeMonster panel = new GameObject(nameof(TestChangeMonster)).AddComponent<TestChangeMonster>();
+				panel.monsterList = new System.Collections.Generic.List<MonsterController> { first, play.monsterController };
+				panel.playerController = Camera.main.GetComponent<PlayerController>();
+				AddButton(panel.transform, "Change", panel.OnChangeButton);
+			}));
+			Engine.RegisterScene(nameof(TestBackgroundFollowCamera), () => BuildInBattle(() =>
+			{
+				GameObject background = new GameObject("Background");
+				background.AddComponent<Image>();
+				background.AddComponent<TestBackgroundFollowCamera>();
+			}));
+		}
+
+		// The game's data (settings tables, localization, the save) loaded as the start loads them:
+		// the start's ProcessManager, which then waits for a logo that a test scene does not hold, and
+		// the scene checker that the start makes when the logo ends.
+		private static MonoBehaviour StartUp()
+		{
+			Client.Game.GameSceneChecker.DoInitialization();
+			return new GameObject("ProcessManager").AddComponent<Client.Feature.ProcessManager>();
+		}
+
+		private static void AddButton(Transform pParent, string pName, UnityAction pOnClick)
+		{
+			GameObject button = new GameObject(pName);
+			button.transform.SetParent(pParent);
+			button.AddComponent<Image>();
+			button.AddComponent<Button>().onClick.AddListener(pOnClick);
+		}
+
+		// A panel in the battle: once the game's data is loaded, stage 10001's battle loads beside the
+		// panel's scene (GamePlay and the stage, additively), and the panel joins it when its monster is there.
+		private static void BuildInBattle(Action pAddPanel)
+		{
+			StartUp().StartCoroutine(EnterBattle(pAddPanel));
+		}
+
+		private static IEnumerator EnterBattle(Action pAddPanel)
+		{
+			yield return null;
+			StageData stage = Singleton<GameData>.Instance.GetStageData("10001");
+			Singleton<GameData>.Instance.BattleStageID = stage.ID;
+			Singleton<GamePlayData>.Instance.MonsterID = stage.MonsterIDs;
+			SceneManager.LoadScene(GAME_PLAY, LoadSceneMode.Additive);
+			SceneManager.LoadScene(stage.Name, LoadSceneMode.Additive);
+			while (Singleton<GamePlayData>.Instance.monsterController == null) yield return null;
+			pAddPanel();
 		}
 
 		// The battle: the event system, the main camera looking at the monster's spot from the front

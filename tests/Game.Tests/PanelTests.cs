@@ -26,11 +26,13 @@ namespace Game.Tests
 			base.Dispose();
 		}
 
+		// Loads the panel's scene as the Host registers it and runs frames until the panel is there.
 		private static T Panel<T>() where T : MonoBehaviour
 		{
-			T panel = new GameObject(typeof(T).Name).AddComponent<T>();
+			SceneManager.LoadScene(typeof(T).Name);
+			for (int i = 0; i < 300 && UnityEngine.Object.FindObjectOfType<T>() == null; i++) Engine.Step();
 			Engine.Step(2);
-			return panel;
+			return UnityEngine.Object.FindObjectOfType<T>();
 		}
 
 		// Clicks each button in turn (one frame each) and returns what the last pass drew.
@@ -139,15 +141,11 @@ namespace Game.Tests
 		[Fact]
 		public void TestBackgroundFollowCamera_SlidesAgainstTheCameraYaw()
 		{
-			GameObject camera = new GameObject("Main Camera");
-			camera.tag = "MainCamera";
-			camera.AddComponent<Camera>();
-			camera.transform.rotation = Quaternion.Euler(0f, 200f, 0f);
-			GameObject background = new GameObject("Background");
-			background.AddComponent<Image>();
-			background.AddComponent<TestBackgroundFollowCamera>();
+			Transform background = Panel<TestBackgroundFollowCamera>().transform;
+			Assert.Equal(18f, background.position.x, 3);
+			Camera.main.transform.rotation = Quaternion.Euler(0f, 200f, 0f);
 			Engine.Step();
-			Assert.Equal(-2f, background.transform.position.x, 3);
+			Assert.Equal(-2f, background.position.x, 3);
 		}
 
 		[Fact]
@@ -165,16 +163,15 @@ namespace Game.Tests
 		[Fact]
 		public void TestLoadScene_CyclesBuildScenesTwoAndThreeAndResetsToOne()
 		{
-			BootTo(Host.Scenes.LOG_IN);
-			TestLoadScene panel = Panel<TestLoadScene>();
-			Assert.Equal(new[] { Host.Scenes.LOG_IN, Host.Scenes.MAP }, Loaded());
-			panel.OnChangScene();
+			Transform panel = Panel<TestLoadScene>().transform;
+			Assert.Equal(new[] { nameof(TestLoadScene), Host.Scenes.MAP }, Loaded());
+			Press(panel.Find("ChangeScene"));
 			Engine.Step(2);
-			Assert.Equal(new[] { Host.Scenes.LOG_IN, Host.Scenes.GAME_PLAY }, Loaded());
-			panel.OnChangScene();
+			Assert.Equal(new[] { nameof(TestLoadScene), Host.Scenes.GAME_PLAY }, Loaded());
+			Press(panel.Find("ChangeScene"));
 			Engine.Step(2);
-			Assert.Equal(new[] { Host.Scenes.LOG_IN, Host.Scenes.MAP }, Loaded());
-			panel.OnReset();
+			Assert.Equal(new[] { nameof(TestLoadScene), Host.Scenes.MAP }, Loaded());
+			Press(panel.Find("Reset"));
 			Engine.Step(2);
 			Assert.Equal(new[] { Host.Scenes.LOG_IN }, Loaded());
 		}
@@ -189,36 +186,22 @@ namespace Game.Tests
 			}
 		}
 
-		// Starts stage 10001 from the log-in scene as the menu button would.
-		private void StartStage()
-		{
-			BootTo(Host.Scenes.LOG_IN);
-			new GameObject("testMenu").AddComponent<testMenu>().OnButtonDown("10001");
-			Engine.Step(30);
-		}
-
 		[Fact]
 		public void TestMenu_StartsTheStage()
 		{
-			StartStage();
-			Assert.Equal("10001", Singleton<GamePlayData>.Instance.MonsterID);
-			Assert.Equal("10001", Singleton<GameData>.Instance.BattleStageID);
-			Assert.Equal(new[] { Host.Scenes.GAME_PLAY, "Stage01" }, Loaded());
+			Press(Panel<testMenu>().transform.Find("10002"));
+			Engine.Step(30);
+			Assert.Equal("10002", Singleton<GamePlayData>.Instance.MonsterID);
+			Assert.Equal("10002", Singleton<GameData>.Instance.BattleStageID);
+			Assert.Equal(new[] { Host.Scenes.GAME_PLAY, "Stage02" }, Loaded());
 		}
 
 		[Fact]
 		public void TestChangeMonster_KeepsOneMonsterActive()
 		{
-			StartStage();
-			MonsterController first = Singleton<GamePlayData>.Instance.monsterController;
-			MonsterController second = UnityEngine.Object.Instantiate(first.transform.parent.gameObject).GetComponentInChildren<MonsterController>();
-			GameObject holder = new GameObject("TestChangeMonster");
-			holder.SetActive(false);
-			TestChangeMonster panel = holder.AddComponent<TestChangeMonster>();
-			panel.playerController = UnityEngine.Object.FindObjectOfType<PlayerController>();
-			panel.monsterList = new System.Collections.Generic.List<MonsterController> { first, second };
-			holder.SetActive(true);
-			Engine.Step();
+			TestChangeMonster panel = Panel<TestChangeMonster>();
+			MonsterController first = panel.monsterList[0], second = panel.monsterList[1];
+			Assert.Equal(("10001", "10002"), (first.monsterData.ID, second.monsterData.ID));
 			var target = typeof(PlayerController).GetField("monsterController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 			foreach (MonsterController shown in new[] { first, second, first })
 			{
@@ -226,7 +209,7 @@ namespace Game.Tests
 				Assert.True(shown.gameObject.activeSelf && shown.Agent.enabled);
 				Assert.False(hidden.gameObject.activeSelf || hidden.Agent.enabled);
 				Assert.Same(shown, target.GetValue(panel.playerController));
-				panel.OnChangeButton();
+				Press(panel.transform.Find("Change"));
 				Engine.Step();
 			}
 		}
@@ -245,8 +228,8 @@ namespace Game.Tests
 		[Fact]
 		public void TestDataTransmission_BacksUpThenRestoresTheTestPlayer()
 		{
-			new GameObject("TestDataTransmission").AddComponent<TestDataTransmission>();
-			Engine.Step();
+			SceneManager.LoadScene(nameof(TestDataTransmission));
+			Engine.Step(2);
 			Click("Restore", "Player data not found!");
 			Click("Backup", "Backup Result: True");
 			Click("Restore", "Player Level: 1");

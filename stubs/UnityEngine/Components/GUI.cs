@@ -3,8 +3,6 @@
 // drawn since the last frame tick are kept, in order, for the host to read.
 using System.Collections.Generic;
 
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Game.Tests")]
-
 namespace UnityEngine
 {
 	public sealed class GUILayoutOption
@@ -17,7 +15,7 @@ namespace UnityEngine
 	public static class GUILayout
 	{
 		// What this frame's OnGUI pass has drawn as labels.
-		internal static readonly List<string> labels = new List<string>();
+		public static readonly List<string> labels = new List<string>();
 
 		static GUILayout()
 		{
