@@ -22,10 +22,11 @@ namespace Host
 			{
 				Engine.Step();
 				Client.UI.LogInUI logIn = play ? Object.FindObjectOfType<Client.UI.LogInUI>() : null;
-				if (logIn != null && ++logInFrames == 30)
+				if (logIn != null && ++logInFrames >= 30)
 				{
-					logIn.OnPlayClick();
-					play = false;
+					// The pointer pressed over the Play button, then released over it.
+					Engine.SetPointer(Vector3.zero, logInFrames == 30, logIn.transform.Find("Play").gameObject);
+					play = logInFrames == 30;
 				}
 			}
 			if (scene != Scenes.START) foreach (string label in GUILayout.labels) System.Console.WriteLine(label);

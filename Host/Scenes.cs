@@ -30,8 +30,16 @@ namespace Host
 				new GameObject("LogoUI").AddComponent<Animator>();
 				new GameObject("ProcessManager").AddComponent<Client.Feature.ProcessManager>();
 			});
-			Engine.RegisterScene(LOG_IN, () => EvtaRio.Library.UIManager.GetUI("LogInUI"));
-			Engine.RegisterScene(MAP, () => new GameObject("ProcessManager").AddComponent<Client.WorldMap.ProcessManager>());
+			Engine.RegisterScene(LOG_IN, () =>
+			{
+				AddEventSystem();
+				UIManager.GetUI("LogInUI");
+			});
+			Engine.RegisterScene(MAP, () =>
+			{
+				AddEventSystem();
+				new GameObject("ProcessManager").AddComponent<Client.WorldMap.ProcessManager>();
+			});
 			Engine.RegisterScene(GAME_PLAY, BuildGamePlay);
 			Engine.RegisterScene("Stage01", BuildStage);
 			Engine.RegisterScene("Stage02", BuildStage);
@@ -43,6 +51,7 @@ namespace Host
 			Engine.RegisterScene(nameof(TestLoadScene), () =>
 			{
 				StartUp();
+				AddEventSystem();
 				TestLoadScene panel = new GameObject(nameof(TestLoadScene)).AddComponent<TestLoadScene>();
 				AddButton(panel.transform, "ChangeScene", panel.OnChangScene);
 				AddButton(panel.transform, "Reset", panel.OnReset);
@@ -50,6 +59,7 @@ namespace Host
 			Engine.RegisterScene(nameof(testMenu), () =>
 			{
 				StartUp();
+				AddEventSystem();
 				testMenu panel = new GameObject(nameof(testMenu)).AddComponent<testMenu>();
 				foreach (string stage in new[] { "10001", "10002" }) AddButton(panel.transform, stage, () => panel.OnButtonDown(stage));
 			});
@@ -83,6 +93,12 @@ namespace Host
 			return new GameObject("ProcessManager").AddComponent<Client.Feature.ProcessManager>();
 		}
 
+		// What carries a player's presses to a scene's UI, as each of Unity's scenes holds one.
+		private static void AddEventSystem()
+		{
+			new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+		}
+
 		private static void AddButton(Transform pParent, string pName, UnityAction pOnClick)
 		{
 			GameObject button = new GameObject(pName);
@@ -114,7 +130,7 @@ namespace Host
 		// with the player's input on it (and the joint a dragged monster hangs from), and the battle flow.
 		private static void BuildGamePlay()
 		{
-			new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+			AddEventSystem();
 			GameObject camera = new GameObject("Main Camera");
 			camera.tag = "MainCamera";
 			camera.transform.position = new Vector3(0f, 1.5f, -10f);

@@ -1,6 +1,6 @@
 // Stand-in for RootMotion's PuppetMaster (RootMotion.Dynamics): no ragdoll is simulated. The puppet keeps
 // its state and weights as set; Kill makes it Dead and Resurrect Alive. Its muscles are the ConfigurableJoints
-// found under it when none are set.
+// found under it when none are set. BehaviourPuppet (below) raises its get-up event after the puppet is let go.
 using System;
 using UnityEngine;
 
@@ -69,8 +69,28 @@ namespace RootMotion.Dynamics
 		public ConfigurableJoint joint;
 	}
 
-	// The puppet's reaction behaviour; nothing of it is called, it only has to be found.
+	// The puppet's reaction behaviour: a moment (getUpDelay) after its puppet leaves Frozen (is let go),
+	// the puppet stands again and onGetUp is raised, unless it is dead by then.
 	public class BehaviourPuppet : MonoBehaviour
 	{
+		public PuppetMaster puppetMaster;
+		public UnityEngine.Events.UnityEvent onGetUp = new UnityEngine.Events.UnityEvent();
+		public float getUpDelay = 1f;
+		private PuppetMaster.State lastState;
+		private float getUpTime = -1f;
+
+		private void Update()
+		{
+			if (lastState == PuppetMaster.State.Frozen && puppetMaster.state != PuppetMaster.State.Frozen)
+			{
+				getUpTime = Time.time + getUpDelay;
+			}
+			lastState = puppetMaster.state;
+			if (getUpTime >= 0f && Time.time >= getUpTime)
+			{
+				getUpTime = -1f;
+				if (puppetMaster.state != PuppetMaster.State.Dead) onGetUp.Invoke();
+			}
+		}
 	}
 }

@@ -43,6 +43,16 @@ namespace UnityEngine.Events
 		}
 	}
 
+	// An event with one argument (Toggle's onValueChanged): the calls a prefab wires take their own
+	// constant, as in Unity; no code here adds a listener that takes the value.
+	public class UnityEvent<T0> : UnityEvent
+	{
+		public void Invoke(T0 arg0)
+		{
+			Invoke();
+		}
+	}
+
 	internal class PersistentCall
 	{
 		public Object target;

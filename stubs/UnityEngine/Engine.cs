@@ -1,7 +1,7 @@
 // Not a Unity type: the headless frame loop driven by the host or a test, and the input state the
 // Input/GUI stand-ins read. One frame: time advances; last frame's scene loads and async loads
-// complete; Start; FixedUpdate; Update; Invoke; coroutines; FrameTick; LateUpdate; OnGUI;
-// WaitForEndOfFrame; due Destroy calls. Lifecycle messages are found by name on each script;
+// complete; Start; FixedUpdate; the event system's pointer pass; Update; Invoke; coroutines;
+// FrameTick; LateUpdate; OnGUI; WaitForEndOfFrame; due Destroy calls. Lifecycle messages are found by name on each script;
 // an exception in one is logged and the frame goes on.
 using System;
 using System.Collections;
@@ -40,10 +40,12 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action build) { SceneManager.registered.Add((name, build)); }
 
-		public static void SetPointer(Vector3 position, bool pressed)
+		// overUI: the UI object under the pointer, as Unity's raycaster would find it (none by default).
+		public static void SetPointer(Vector3 position, bool pressed, GameObject overUI = null)
 		{
 			EngineInput.pointer = position;
 			EngineInput.pressed = pressed;
+			EngineInput.overUI = overUI;
 		}
 
 		public static void SetKey(KeyCode key, bool pressed)
@@ -74,6 +76,8 @@ namespace UnityEngine
 			Each("FixedUpdate");
 			RunCoroutines(PhaseFixed);
 			phase = PhaseUpdate;
+			// The event system's pointer pass runs before the scripts' Update, as Unity orders it.
+			if (EventSystems.EventSystem.current != null) Try(EventSystems.EventSystem.current.Process);
 			Each("Update");
 			foreach (InvokeCall call in invokes.ToArray())
 			{
@@ -368,6 +372,7 @@ namespace UnityEngine
 	internal static class EngineInput
 	{
 		internal static Vector3 pointer;
+		internal static GameObject overUI;
 		internal static bool pressed, pressedLast;
 		internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysLast = new HashSet<KeyCode>();
 		internal static string pendingClick;
@@ -377,6 +382,7 @@ namespace UnityEngine
 		internal static void Clear()
 		{
 			pointer = Vector3.zero;
+			overUI = null;
 			pressed = pressedLast = false;
 			keys.Clear();
 			keysLast.Clear();

@@ -141,7 +141,7 @@ namespace Game.Tests
 			Assert.Contains("10002", File.ReadAllText(Path.Combine(DataPath, "SavedData", "Auto-saved.json")));
 
 			Engine.Step(40);
-			result.AgainBtn.GetComponent<Button>().onClick.Invoke();
+			Press(result.AgainBtn.transform);
 			Engine.Step(3);
 			monster = EnterStage(false);
 			Assert.Equal(100, monster.monsterData.HPData.Value);
@@ -149,7 +149,7 @@ namespace Game.Tests
 			result = null;
 			for (int i = 0; i < 400 && result == null; i++, Engine.Step()) result = Object.FindObjectOfType<WinLoseUI>();
 			Engine.Step(40);
-			result.MapBtn.GetComponent<Button>().onClick.Invoke();
+			Press(result.MapBtn.transform);
 			Engine.Step(3);
 			Assert.Equal("Map", SceneManager.GetActiveScene().name);
 		}
@@ -200,7 +200,8 @@ namespace Game.Tests
 			floor.SendMessage("OnCollisionEnter", new Collision(pelvis.GetComponent<Collider>(), pelvis.transform.position, Vector3.down * 20f, new Vector3(0f, 20f, 0f)));
 			Assert.Equal(95, monster.monsterData.HPData.Value);
 			Assert.False(hints.gameObject.activeSelf);
-			monster.OnGetUpEvent(); // the puppet's get-up event once it stands again
+			Engine.Step(40); // the puppet, let go, stands again
+			Assert.True(monster.Agent.enabled);
 			Engine.Step(160);
 			Assert.True(hints.gameObject.activeSelf);
 		}
@@ -217,16 +218,13 @@ namespace Game.Tests
 			Assert.True(teaching.gameObject.activeInHierarchy);
 
 			int diamonds = PlayerDataHelper.GetResourceAmount(RuntimeDataHolder.Instance.PlayerData, ResourceType.DIAMOND);
-			teaching.transform.Find("OpenWeaponMenu").GetComponent<Button>().onClick.Invoke();
+			Press(teaching.transform.Find("OpenWeaponMenu"));
 			Transform menu = teaching.transform.Find("WeaponMenu");
-			Engine.Step();
-			menu.Find("GroupButtons/Group1").GetComponent<Toggle>().isOn = true;
-			menu.GetComponent<FirstBuyWeaponTeachingWeaponMenu>().OnGroup(1);
-			Engine.Step();
-			menu.Find("Items/Grid").GetComponentsInChildren<Button>().Single(b => b.enabled).onClick.Invoke();
+			Press(menu.Find("GroupButtons/Group1"));
+			Press(menu.Find("Items/Grid").GetComponentsInChildren<Button>().Single(b => b.enabled).transform);
 			Assert.Equal(LocalizationManager.Instance.GetLocalizedString(50207), menu.Find("CommonText").GetComponent<Text>().text);
-			menu.Find("BuyOrUse").GetComponent<Button>().onClick.Invoke();
-			UIManager.GetUI("ConfirmUI").transform.Find("Confirm").GetComponent<Button>().onClick.Invoke();
+			Press(menu.Find("BuyOrUse"));
+			Press(UIManager.GetUI("ConfirmUI").transform.Find("Confirm"));
 			Assert.True(RuntimeDataHolder.Instance.PlayerData.HasWeapon("10207"));
 			Assert.Equal(diamonds - 15, PlayerDataHelper.GetResourceAmount(RuntimeDataHolder.Instance.PlayerData, ResourceType.DIAMOND));
 			Assert.Equal("10207", Singleton<GamePlayData>.Instance.playerController.WeaponData.ID);

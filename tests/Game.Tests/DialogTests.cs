@@ -11,7 +11,7 @@ namespace Game.Tests
 	{
 		private static ConfirmUI Confirm { get { return (ConfirmUI)UIManager.GetUI("ConfirmUI"); } }
 
-		private static void Press(string pButton) { Confirm.transform.Find(pButton).GetComponent<Button>().onClick.Invoke(); }
+		private static void Press(string pButton) { Press(Confirm.transform.Find(pButton)); }
 
 		private static string Label(string pButton) { return Confirm.transform.Find(pButton + "/Text").GetComponent<RisingText>().text; }
 

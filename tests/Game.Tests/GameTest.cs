@@ -30,8 +30,16 @@ namespace Game.Tests
 			typeof(LocalizationManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		}
 
-		// A press on a view's button, a text shown and a localized text, as the tests of the views read them.
-		protected static void Press(Transform pButton) { pButton.GetComponent<Button>().onClick.Invoke(); }
+		// A player's tap on a control (the pointer pressed and released over it, which the scene's event
+		// system delivers), a text shown and a localized text, as the tests of the views read them.
+		protected static void Press(Transform pControl)
+		{
+			Engine.SetPointer(Input.mousePosition, true, pControl.gameObject);
+			Engine.Step();
+			Engine.SetPointer(Input.mousePosition, false, pControl.gameObject);
+			Engine.Step();
+			Engine.SetPointer(Input.mousePosition, false);
+		}
 
 		protected static string Label(Transform pText) { return pText.GetComponent<Text>().text; }
 

@@ -34,6 +34,8 @@ namespace Game.Tests
 			Engine.Step(3);
 			Transform grid = UIManager.GetUI("MapHUD").transform.Find("GiftGrid");
 			Transform confirm = UIManager.GetUI("ConfirmUI").transform;
+			Text diamonds = UIManager.GetUI("MapHUD").transform.Find("Top/Diamond/Text").GetComponent<Text>();
+			Assert.Equal("20", diamonds.text);
 			Transform gift = WaitForGift(grid, 400f);
 			Assert.InRange(Time.realtimeSinceStartup, 180f, 185f);
 
@@ -45,6 +47,7 @@ namespace Game.Tests
 			Engine.Step(90);
 			Assert.True(gift == null);
 			Assert.Equal(25, Singleton<RuntimeDataHolder>.Instance.PlayerData.ResourceDataContainer.GetAmount((byte)ResourceType.DIAMOND));
+			Assert.Equal("25", diamonds.text);
 			Assert.Contains("\"2\":25", File.ReadAllText(Path.Combine(DataPath, "SavedData", "Auto-saved.json")).Replace(" ", ""));
 		}
 	}

@@ -51,7 +51,7 @@ namespace Game.Tests
 		{
 			BootTo("LogIn");
 			var logIn = (LogInUI)UIManager.GetUI("LogInUI");
-			logIn.transform.Find("Play").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			Press(logIn.transform.Find("Play"));
 			Engine.Step(5);
 			Assert.Equal("10001", Singleton<GameData>.Instance.BattleStageID);
 			Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);

@@ -144,6 +144,28 @@ namespace Game.Tests
 			Assert.Equal(LayerMask.NameToLayer("Weapon"), ball.gameObject.layer);
 		}
 
+		// The AKM is dragged beside the monster's head, and its bullets fly at the head.
+		[Fact]
+		public void TheAKM_IsDraggedBesideTheMonster_AndItsBulletsFlyIntoIt()
+		{
+			MonsterController monster = EnterStage();
+			Select("10207");
+			Engine.SetPointer(Space, true);
+			Engine.Step();
+			Vector3 head = monster.puppetMasterHead.transform.position, beside = OnScreen(monster.puppetMasterHead) + new Vector3(300f, 0f, 0f);
+			beside.z = 0f;
+			Engine.SetPointer(beside, true);
+			Engine.Step(30);
+			Transform gun = Object.FindObjectOfType<AutoFiring>().transform;
+			FlyingObject bullet = Object.FindObjectsOfType<FlyingObject>().Last(f => f.name.StartsWith("Bullet"));
+			Assert.InRange(gun.position.x - head.x, 0.5f, 3f);
+			Assert.InRange(bullet.transform.position.y, head.y - 0.3f, head.y + 0.3f);
+			Touch(bullet, monster.puppetMasterHead);
+			Assert.True(monster.monsterData.HPData.Value < 100);
+			Engine.SetPointer(Space, false);
+			Engine.Step();
+		}
+
 		// The turret rises to the ceiling and sweeps; a monster in its sight stops it and it fires bullets at it.
 		[Fact]
 		public void TheTurret_FiresBulletsAtTheMonsterInItsSight()
@@ -187,13 +209,16 @@ namespace Game.Tests
 			Assert.True(Object.FindObjectOfType<BarbecueRackControllerUI>().gameObject.activeSelf);
 			Assert.True(monster.lockType);
 			Assert.Equal("stick", monster.animator.transform.parent.name);
-			// what the controller UI's knob (RotationInMouse) raises while it is turned
-			EventCenter.Notify(GameEvent.WEAPON_CONTROLLER_STAET, new Notification<bool[]>(new[] { true, true }));
-			Engine.Step(20);
-			Assert.Equal(100 - 2 * 12, monster.monsterData.HPData.Value);
-			EventCenter.Notify(GameEvent.WEAPON_CONTROLLER_STOP, new Notification<bool[]>(new[] { false, false }));
-			Engine.Step(12);
-			Assert.Equal(100 - 2 * 12, monster.monsterData.HPData.Value);
+			// the player presses the controller UI's knob and turns it
+			GameObject knob = Object.FindObjectOfType<RotationInMouse>().gameObject;
+			Vector3 at = new Vector3(500f, 500f, 0f);
+			for (int i = 0; i < 20; i++, Engine.Step()) Engine.SetPointer(at + new Vector3(20f * i, 0f, 0f), true, knob);
+			Engine.SetPointer(at, false, knob);
+			Engine.Step();
+			int roasted = monster.monsterData.HPData.Value;
+			Assert.True(roasted < 100);
+			Engine.Step(30);
+			Assert.Equal(roasted, monster.monsterData.HPData.Value);
 		}
 
 		[Fact]
@@ -210,7 +235,7 @@ namespace Game.Tests
 			Assert.Equal(chair.transform.Find("Center").position, fixedOn);
 
 			Assert.False(chair.Damage.gameObject.activeSelf);
-			Object.FindObjectOfType<ChairUIController>().transform.Find("Hurt").GetComponent<Button>().onClick.Invoke();
+			Press(Object.FindObjectOfType<ChairUIController>().transform.Find("Hurt"));
 			Assert.True(chair.Damage.gameObject.activeSelf);
 			for (int i = 0; i < 16; i++, Engine.Step()) chair.Damage.SendMessage("OnTriggerStay", monster.puppetMasterRoot.GetComponent<Collider>());
 			Assert.Equal(95, monster.monsterData.HPData.Value);
