@@ -14,6 +14,9 @@ namespace UnityEngine.EventSystems
 
 		private GameObject pressed;
 
+		// What the frame's pointer pass found under the pointer, as Unity keeps the last raycast.
+		private GameObject pointerOver;
+
 		static EventSystem()
 		{
 			Engine.Resetting += () => current = null;
@@ -40,9 +43,11 @@ namespace UnityEngine.EventSystems
 			currentSelectedGameObject = selected;
 		}
 
+		// Answers from the frame's pointer pass (the object the host named, if it was active then), so a
+		// handler that hides its own button doesn't turn the release into a tap on what lies behind.
 		public bool IsPointerOverGameObject()
 		{
-			return EngineInput.overUI != null && EngineInput.overUI.activeInHierarchy;
+			return pointerOver != null;
 		}
 
 		public bool IsPointerOverGameObject(int pointerId)
@@ -52,7 +57,8 @@ namespace UnityEngine.EventSystems
 
 		internal void Process()
 		{
-			GameObject over = IsPointerOverGameObject() ? EngineInput.overUI : null;
+			pointerOver = EngineInput.overUI != null && EngineInput.overUI.activeInHierarchy ? EngineInput.overUI : null;
+			GameObject over = pointerOver;
 			var data = new PointerEventData(this);
 			if (Input.GetMouseButtonDown(0))
 			{
