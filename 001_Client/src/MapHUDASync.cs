@@ -21,7 +21,7 @@ public class MapHUDASync : MonoBehaviorSingleton<MapHUDASync>
         }
 
         int coin2 = coins % 5;
-        if (coin2 > 1)
+        if (coin2 > 0)
         {
             Singleton<GameData>.Instance.MapHUD.FlyMoney(GoldType.Gold, coin2, positon);
         }

@@ -20,6 +20,10 @@ namespace Client.SocialPlatform
             if (!FB.IsInitialized)
             {
                 Debug.LogError("FB is not initialized!");
+                if (pLogInResultCallback != null)
+                {
+                    pLogInResultCallback(null);
+                }
                 return;
             }
 

@@ -238,7 +238,7 @@ namespace Client.UI
         public void FlyDiamond(GoldType _goldType, int _currency, Vector3 position)
         {
             GameObject go = GameObjectSpawner.Spawn(FlyMoneyPrefab, DiamondRoot);
-            go.GetComponent<FlyMoney>().StartFly(_goldType, _currency, new Vector2(0f, 0f));
+            go.GetComponent<FlyMoney>().StartFly(_goldType, _currency, (Vector2)position);
         }
     }
 }

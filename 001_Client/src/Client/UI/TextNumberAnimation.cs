@@ -27,7 +27,8 @@ public class TextNumberAnimation : MonoBehaviour {
 	/// <summary>
 	/// 目前的數值
 	/// </summary>
-	private int NowValue;
+	private float NowValue = float.NaN;
+	private Tween tween;
 
 	public void SetSpeed(float pSpeed)
 	{
@@ -36,18 +37,22 @@ public class TextNumberAnimation : MonoBehaviour {
 
 	public void SetValue(int pCurrentValue, int pMaxValue)
 	{
-		if ( float.IsNaN ( (float)this.NowValue ) )
+		if ( float.IsNaN ( this.NowValue ) )
 		{
 			this.NowValue = pMaxValue;
 		}
 		targetValue = pCurrentValue;
-		DOTween.To(() => this.NowValue, x => this.NowValue = x, this.targetValue, this.Speed)
+		if (this.tween != null)
+		{
+			this.tween.Kill();
+		}
+		this.tween = DOTween.To(() => this.NowValue, x => this.NowValue = x, this.targetValue, this.Speed)
 			.SetUpdate(true)
 			.OnUpdate (() => 
 				{
 					if(this.HPText != null)
 					{
-						this.HPText.text = string.Format(this.FormatString, this.NowValue.ToString(), pMaxValue);
+						this.HPText.text = string.Format(this.FormatString, this.NowValue.ToString("0"), pMaxValue);
 					}
 				})
 			.OnComplete(() => this.NowValue = this.targetValue);
