@@ -27,7 +27,7 @@ public class AdvertisementTimer
 
     public void CountShow()
     {
-        showCount++;
+        showCount = (int)(Time.realtimeSinceStartup / showCycle);
     }
 }
 

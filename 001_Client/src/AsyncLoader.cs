@@ -6,10 +6,15 @@ using HitMonster.Game.Monster;
 
 public class AsyncLoader : MonoBehaviorSingleton<AsyncLoader>
 {
+    private Coroutine load2SceneCoroutine;
+    private Coroutine loadMonsterCoroutine;
+    private GameObject loadingMonsterRoot;
+
     public void Load2Scene(string sceneName1, string sceneName2)
     {
-        StopCoroutine("OnLoad2Scene");
-        StartCoroutine(OnLoad2Scene(sceneName1, sceneName2));
+        if (null != load2SceneCoroutine)
+            StopCoroutine(load2SceneCoroutine);
+        load2SceneCoroutine = StartCoroutine(OnLoad2Scene(sceneName1, sceneName2));
     }
 
     private IEnumerator OnLoad2Scene(string sceneName1, string sceneName2)
@@ -36,9 +41,13 @@ public class AsyncLoader : MonoBehaviorSingleton<AsyncLoader>
 
     public void LoadMonster(string modelName, string headTextureName, string bodyTextureName, System.Action<object> loadedCallback)
     {
-        StopCoroutine("OnLoadMonster");
+        if (null != loadMonsterCoroutine)
+        {
+            StopCoroutine(loadMonsterCoroutine);
+            Destroy(loadingMonsterRoot);
+        }
 
-        StartCoroutine(OnLoadMonster(modelName, headTextureName, bodyTextureName, loadedCallback));
+        loadMonsterCoroutine = StartCoroutine(OnLoadMonster(modelName, headTextureName, bodyTextureName, loadedCallback));
     }
 
     private IEnumerator OnLoadMonster(string modelName, string headTextureName, string bodyTextureName, System.Action<object> loadedCallback)
@@ -47,6 +56,7 @@ public class AsyncLoader : MonoBehaviorSingleton<AsyncLoader>
         GameObject go = GameObjectSpawner.SpawnPrefabFromResource(MonsterRootPath);
         yield return new WaitForEndOfFrame();
         GameObject root = GameObjectSpawner.Spawn(go,null, Vector3.zero, new Vector3(2, 2, 2));
+        loadingMonsterRoot = root;
         yield return new WaitForEndOfFrame();
         go = null;
         string MonsterPath = "Prefab/Monsters/" + modelName;
@@ -96,6 +106,7 @@ public class AsyncLoader : MonoBehaviorSingleton<AsyncLoader>
         mc.Agent.enabled = false;
         mc.enabled = false;
         yield return new WaitForEndOfFrame();
+        loadingMonsterRoot = null;
         loadedCallback(root);
     }
 

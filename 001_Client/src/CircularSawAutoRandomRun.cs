@@ -91,8 +91,6 @@ public class CircularSawAutoRandomRun : MonoBehaviour
         {
             randomY = Random.Range(minPostion.y, MaxPostion.y / 2);
         }
-    
-        randomY = Random.Range(minPostion.y,MaxPostion.y / 2);
 
         return new Vector3(randomX, randomY, 0);
     }

@@ -110,7 +110,7 @@ public class PlayerGestureHandler
             {
                 Vector3 Position = pHit.point;
                 Position.z = 0.5f;
-                spawnObject.transform.position = pHit.point;
+                spawnObject.transform.position = Position;
                 spawnObject.GetComponent<DamageEffect>().AutoRotation();
             }
             else

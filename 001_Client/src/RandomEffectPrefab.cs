@@ -10,7 +10,7 @@ public class RandomEffectPrefab : MonoBehaviour {
 
     private void Awake()
     {
-        if(EffectPrefabs != null)
+        if(EffectPrefabs != null && EffectPrefabs.Count > 0)
         {
             if (damageEffect.EffectObject != null)
                 Destroy(damageEffect.EffectObject);

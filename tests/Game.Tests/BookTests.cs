@@ -53,7 +53,9 @@ namespace Game.Tests
 			Engine.Step(70);
 			Assert.False(talk.gameObject.activeSelf);
 
-			// The Ogre is not caught: no name, a black silhouette, never a taunt.
+			// The Ogre is not caught: no name, a black silhouette, never a taunt. Picked while the Goblin
+			// loads again, its load replaces the Goblin's.
+			Press(grid.GetChild(0));
 			Press(grid.GetChild(1));
 			Assert.Equal((false, true), (grid.GetChild(0).Find("ItemSelect").GetComponent<Image>().enabled, grid.GetChild(1).Find("ItemSelect").GetComponent<Image>().enabled));
 			Assert.Equal((Text(10000), Text(10001)), (Label(book.Find("Name")), Label(book.Find("Info"))));
@@ -62,6 +64,7 @@ namespace Game.Tests
 			Assert.Equal(Color.black, preview.Model.GetComponentInChildren<Renderer>().material.color);
 			Engine.Step(200);
 			Assert.False(talk.gameObject.activeSelf);
+			Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "Monster(Clone)");
 
 			// From the gate the book opens on the Goblin with its Challenge, which enters stage 20001.
 			Press(Find("MapRoot/MapMenu(Clone)/ChallengeGate"));

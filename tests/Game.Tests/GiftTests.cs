@@ -49,6 +49,20 @@ namespace Game.Tests
 			Assert.Equal(25, Singleton<RuntimeDataHolder>.Instance.PlayerData.ResourceDataContainer.GetAmount((byte)ResourceType.DIAMOND));
 			Assert.Equal("25", diamonds.text);
 			Assert.Contains("\"2\":25", File.ReadAllText(Path.Combine(DataPath, "SavedData", "Auto-saved.json")).Replace(" ", ""));
+
+			// Back on the map after three cycles away from it, the gift is raised once, not once a missed cycle.
+			int raised = 0;
+			AdvertisementTimerManager.Instance.ShouldShowCallback += pAdType => raised++;
+			SceneManager.LoadScene("LogIn");
+			try
+			{
+				Engine.DeltaTime = 5f;
+				Engine.Step(120);
+			}
+			finally { Engine.DeltaTime = 1f / 30f; }
+			SceneManager.LoadScene("Map");
+			Engine.Step(5);
+			Assert.Equal(1, raised);
 		}
 	}
 }

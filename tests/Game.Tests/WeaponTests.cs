@@ -204,6 +204,11 @@ namespace Game.Tests
 		public void TheBarbecueRack_LocksTheMonsterOnItsStick_AndRoastsItWhileTheKnobTurns()
 		{
 			MonsterController monster = EnterStage();
+			// Put back before any hit, the rack lets the monster go, and it stands again at its start.
+			Select("10402");
+			Select("10101");
+			Assert.False(monster.lockType);
+			Assert.Equal((true, new Vector3(0f, 7f, 0f)), (monster.Agent.enabled, monster.Agent.transform.position));
 			Select("10402");
 			Engine.Step();
 			Assert.True(Object.FindObjectOfType<BarbecueRackControllerUI>().gameObject.activeSelf);

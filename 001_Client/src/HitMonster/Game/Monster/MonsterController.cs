@@ -310,7 +310,7 @@ namespace HitMonster.Game.Monster
             {
                 animator.SetBool("Walk", false);
                 monsterAnimatorOverrideState.PlayIdle();
-                Agent.gameObject.transform.rotation = new Quaternion(0, 0, 0, 0);
+                Agent.gameObject.transform.rotation = Quaternion.identity;
                 monsterAnimatorOverrideState.EnableTalk = true;
             }
 
@@ -381,7 +381,7 @@ namespace HitMonster.Game.Monster
             if (this.Agent.enabled && this.Agent.isOnNavMesh)
             {
                 this.Agent.isStopped = true;
-                Agent.gameObject.transform.rotation = new Quaternion(0, 0, 0, 0);
+                Agent.gameObject.transform.rotation = Quaternion.identity;
             }
 
 
@@ -497,9 +497,10 @@ namespace HitMonster.Game.Monster
             Agent.enabled = false;
             monsterMaterialController.OnDrag();
             monsterTalkController.OnDrag();
-            PlayAudio(GetMonsterAudio(GetMonsterAudioList(MonsterAudio.Drag)));
+            AudioClip dragAudio = GetMonsterAudio(GetMonsterAudioList(MonsterAudio.Drag));
+            PlayAudio(dragAudio);
             DragTimer = new CountDownTimer(
-                GetMonsterAudio(GetMonsterAudioList(MonsterAudio.Drag)).length,
+                dragAudio.length,
                 PlayAgainDragAudio);
             TimerManager.Instance.AddHeartbeat(DragTimer);
             monsterAnimatorOverrideState.EnableTalk = false;
@@ -510,9 +511,10 @@ namespace HitMonster.Game.Monster
             TimerManager.Instance.RemoveHeartbeat(DragTimer);
             if (monsterData.HPData.Value <= 0)
                 return;
-            PlayAudio(GetMonsterAudio(GetMonsterAudioList(MonsterAudio.Drag)));
+            AudioClip dragAudio = GetMonsterAudio(GetMonsterAudioList(MonsterAudio.Drag));
+            PlayAudio(dragAudio);
             DragTimer = new CountDownTimer(
-                GetMonsterAudio(GetMonsterAudioList(MonsterAudio.Drag)).length,
+                dragAudio.length,
                 PlayAgainDragAudio);
             TimerManager.Instance.AddHeartbeat(DragTimer);
         }
@@ -619,7 +621,7 @@ namespace HitMonster.Game.Monster
             }
 
             monsterAnimatorOverrideState.PlayIdle();
-            Agent.gameObject.transform.rotation = new Quaternion(0, 0, 0, 0);
+            Agent.gameObject.transform.rotation = Quaternion.identity;
             monsterAnimatorOverrideState.EnableTalk = true;
         }
 
@@ -659,7 +661,7 @@ namespace HitMonster.Game.Monster
             }
             else
             {
-                if (reaction == NowReaction)
+                if (reaction == NowReaction && AttachAttribute != MonsterHitDataType.ThunderStatus)
                     return;
                 else
                 {
@@ -959,15 +961,16 @@ namespace HitMonster.Game.Monster
 
             puppetMaster.state = PuppetMaster.State.Frozen;
             var angularVelocity = puppetMasterRoot.GetComponent<Rigidbody>().angularVelocity;
-            puppetMasterRoot.GetComponent<Rigidbody>().AddForce(
-                new Vector3(angularVelocity.x + (UnityEngine.Random.Range(-1, 1) >= 0
-                                ? UnityEngine.Random.Range(HitWeaponData.UnbalanceLRMin,
-                                    HitWeaponData.UnbalanceLRMax)
-                                : UnityEngine.Random.Range(-HitWeaponData.UnbalanceLRMax,
-                                    -HitWeaponData.UnbalanceLRMin)),
-                    angularVelocity.y +
-                    UnityEngine.Random.Range(HitWeaponData.UnbalanceUpDownMin, HitWeaponData.UnbalanceUpDownMax),
-                    angularVelocity.z), ForceMode.VelocityChange);
+            if (HitWeaponData != null)
+                puppetMasterRoot.GetComponent<Rigidbody>().AddForce(
+                    new Vector3(angularVelocity.x + (UnityEngine.Random.Range(-1, 1) >= 0
+                                    ? UnityEngine.Random.Range(HitWeaponData.UnbalanceLRMin,
+                                        HitWeaponData.UnbalanceLRMax)
+                                    : UnityEngine.Random.Range(-HitWeaponData.UnbalanceLRMax,
+                                        -HitWeaponData.UnbalanceLRMin)),
+                        angularVelocity.y +
+                        UnityEngine.Random.Range(HitWeaponData.UnbalanceUpDownMin, HitWeaponData.UnbalanceUpDownMax),
+                        angularVelocity.z), ForceMode.VelocityChange);
 
             Invoke("ReviveState", 1f);
         }
