@@ -46,16 +46,16 @@ public class FireColumn : MonoBehaviour
             HitUtility.Hit(other.gameObject.transform.position, damageEffect.GetWeaponItemData(), other.gameObject, ParticlePrefab);
             Singleton<GamePlayData>.Instance.monsterController.animator.Play("ElectricShock");
             timer = new CountDownTimer(0.5f, () => {
+                TimerManager.Instance.RemoveHeartbeat(timer);
+                timer = null;
                 if (Singleton<GamePlayData>.Instance.monsterController.puppetMaster.state != RootMotion.Dynamics.PuppetMaster.State.Dead)
                 {
                     Body = Singleton<GamePlayData>.Instance.monsterController.puppetMasterRoot.GetComponent<Rigidbody>();
                     Singleton<GamePlayData>.Instance.monsterController.puppetMaster.state = RootMotion.Dynamics.PuppetMaster.State.Frozen;
                     Body.AddForce(this.transform.up * 70, ForceMode.VelocityChange);
-                    TimerManager.Instance.RemoveHeartbeat(timer);
-                   
-                    timer = null;
                     timer = new CountDownTimer(1, ()=> {
                         TimerManager.Instance.RemoveHeartbeat(timer);
+                        timer = null;
                         if (Singleton<GamePlayData>.Instance.monsterController.puppetMaster.state != RootMotion.Dynamics.PuppetMaster.State.Dead)
                         {
                             Body = Singleton<GamePlayData>.Instance.monsterController.puppetMasterRoot.GetComponent<Rigidbody>();

@@ -6,6 +6,7 @@ public class HackEffect : DamageEffect
 {
     public EnterTrigger enterTrigger;
     CountDownTimer timer;
+    CountDownTimer triggerTimer;
 
     void Awake()
     {
@@ -32,12 +33,12 @@ public class HackEffect : DamageEffect
 
         if (this.weaponItemData.Sub.DamageCD > 0f)
         {
-            timer = new CountDownTimer(this.weaponItemData.Sub.DamageCD, () =>
+            triggerTimer = new CountDownTimer(this.weaponItemData.Sub.DamageCD, () =>
             {
                 this.enterTrigger.enabled = true;
-                MonoBehaviorSingleton<TimerManager>.Instance.RemoveHeartbeat(timer);
+                MonoBehaviorSingleton<TimerManager>.Instance.RemoveHeartbeat(triggerTimer);
             });
-            MonoBehaviorSingleton<TimerManager>.Instance.AddHeartbeat(timer);
+            MonoBehaviorSingleton<TimerManager>.Instance.AddHeartbeat(triggerTimer);
         }
 
 
@@ -81,5 +82,6 @@ public class HackEffect : DamageEffect
     void OnDestroy()
     {
         MonoBehaviorSingleton<TimerManager>.Instance.RemoveHeartbeat(this.timer);
+        MonoBehaviorSingleton<TimerManager>.Instance.RemoveHeartbeat(this.triggerTimer);
     }
 }

@@ -33,11 +33,16 @@ public class NewMonsterController : MonoBehaviour
     private MonsterHitData monsterHitData;
     private NoneStatus statusReaction;
     private SkinnedMeshRenderer meshRenderer;
+    private Texture headTexture;
+    private Texture bodyTexture;
 
     // Start is called before the first frame update
     void Start()
     {
         meshRenderer = this.gameObject.GetComponentInChildren<SkinnedMeshRenderer>();
+        // The textures the monster has before any hit, put back after each hit.
+        headTexture = GetHeadMaterial(meshRenderer)?.mainTexture;
+        bodyTexture = GetBodyMaterial(meshRenderer)?.mainTexture;
         // GameSettingDataManager.Load must run before GetData can return the hit data.
         GameSettingDataManager.Load(GameSettingArgumentGenerator.CreateArgumentsContainer());
         monsterHitData = GameSettingDataManager.GetData<MonsterHitData>("0");
@@ -116,12 +121,12 @@ public class NewMonsterController : MonoBehaviour
 
                 if (!string.IsNullOrEmpty(result.Reaction[ClickReaction().ToString()].head))
                 {
-                    GetHeadMaterial(meshRenderer).mainTexture = Singleton<GameObjectHolder>.Instance.GetMonsterTextureResource(result.Reaction[ClickReaction().ToString()].head);
+                    GetHeadMaterial(meshRenderer).mainTexture = headTexture;
                 }
 
                 if (!string.IsNullOrEmpty(result.Reaction[ClickReaction().ToString()].body))
                 {
-                    GetBodyMaterial(meshRenderer).mainTexture = Singleton<GameObjectHolder>.Instance.GetMonsterTextureResource(result.Reaction[ClickReaction().ToString()].body);
+                    GetBodyMaterial(meshRenderer).mainTexture = bodyTexture;
                 }
                 break;
             case MonsterHitDataType.CuttingStatus:

@@ -428,8 +428,8 @@ public class PlayerController : MonoBehaviour
         Ray _ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         Debug.DrawRay(_ray.origin, _ray.direction * 100, Color.blue, 4f);
         RaycastHit hit;
-        int _layerMask = 1 << LayerMask.NameToLayer("MonsterLayer");
-        if (Physics.Raycast(_ray.origin, _ray.direction, out hit, (float)_layerMask))
+        int _layerMask = 1 << LayerMask.NameToLayer("MonsterLayer") | 1 << LayerMask.NameToLayer("TouchLayer");
+        if (Physics.Raycast(_ray.origin, _ray.direction, out hit, Camera.main.farClipPlane, _layerMask))
         {
             if (hit.rigidbody != null && hit.collider.gameObject.GetComponent<Joint>() != null)
             {

@@ -390,7 +390,7 @@ public class SkinMeshCutter : MonoBehaviour
         {
             Vector3 p = bindPos.MultiplyPoint3x4(oldVertices[item]);
             cutResultVertices.Add(p); //Oprigin get v.
-            linkUvDict.Add(item, Vector2.zero);
+            linkUvDict.Add(item, new Vector2(p.x, p.y));
         }
         linkUvDict = NormalUv(linkUvDict);
 
@@ -410,6 +410,7 @@ public class SkinMeshCutter : MonoBehaviour
         //Create a new mesh for silce
         skinMeshRenderer.sharedMesh = CreateCombineMesh(oldMesh, oldMeshTrangles, maxLoop, triangle, linkUvDict, !inv);
         skinMeshRenderer.BakeMesh(meshFilter.sharedMesh);
+        Destroy(skinMeshRenderer.sharedMesh);
 
         //Create a new mesh for ori, the silced is unusable
         skinMeshRenderer.sharedMesh = oldMesh;

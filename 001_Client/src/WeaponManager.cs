@@ -24,6 +24,9 @@ public class WeaponManager {
 	public void Clear () {
 		DestroyAll();
 		weaponContainer.Clear();
+		foreach(SpawnTiming timing in Enum.GetValues(typeof(SpawnTiming))){
+			weaponContainer.Add(timing, null);
+		}
 	}
 
 	public void DestroyAll () {

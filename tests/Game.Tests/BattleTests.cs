@@ -118,9 +118,21 @@ namespace Game.Tests
 			Assert.Equal(2, Object.FindObjectsOfType<ThrowMoney>().Length);
 			Engine.Step(200);
 			Assert.Equal(coins + 2, PlayerDataHelper.GetResourceAmount(RuntimeDataHolder.Instance.PlayerData, ResourceType.COIN));
+			// A tap on the monster behind a hand still in front of it also counts as a tap on the monster.
+			Tap(OnScreen(head));
+			Engine.Step(3);
+			Tap(OnScreen(head));
+			Assert.Equal(2, Spawned("Hand").Length);
 			MonsterTalk talk = null;
 			for (int i = 0; i < 200 && talk == null; i++, Engine.Step()) talk = Object.FindObjectsOfType<MonsterTalk>().FirstOrDefault(t => t.gameObject.activeInHierarchy);
 			Assert.Contains(talk.GetComponentInChildren<Text>().text, new[] { LocalizationManager.Instance.GetLocalizedString(31001), LocalizationManager.Instance.GetLocalizedString(31002) });
+			// The next taunt waits its cooldown (5 s) from the end of this bubble, not from its start.
+			System.Func<bool> talking = () => Object.FindObjectsOfType<MonsterTalk>().Any(t => t.gameObject.activeInHierarchy);
+			for (int i = 0; i < 100 && talking(); i++) Engine.Step();
+			Engine.Step(120);
+			Assert.False(talking());
+			Engine.Step(40);
+			Assert.True(talking());
 		}
 	
 

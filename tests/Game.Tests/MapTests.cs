@@ -53,7 +53,10 @@ namespace Game.Tests
 			Assert.Equal("Monster_Ogre_Shadow", Stage("10002").GetComponent<Image>().sprite.name);
 			Assert.False(Stage("10001").Find("CoinBar").gameObject.activeSelf);
 			Assert.True(Stage("10001").Find("Time").gameObject.activeInHierarchy);
-			Assert.Matches("^(10:00|9:5[0-9])$", Stage("10001").Find("Time").GetComponent<Text>().text);
+			Assert.Matches("^(10:00|09:5[0-9])$", Stage("10001").Find("Time").GetComponent<Text>().text);
+			Player.UpdateStageTime("10001", 3 * 3600);
+			Engine.Step();
+			Assert.Matches("^(03:00:00|02:59:5[0-9])$", Stage("10001").Find("Time").GetComponent<Text>().text);
 			Assert.False(Stage("10002").Find("CoinBar").gameObject.activeSelf);
 
 			Press(Stage("10002"));

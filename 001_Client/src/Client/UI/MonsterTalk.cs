@@ -42,11 +42,6 @@ namespace Client.UI
                 background.GetComponent<RectTransform>().anchoredPosition = new Vector3(background.GetComponent<RectTransform>().rect.width / 2, 0, 0);
             }
             TalkText.GetComponent<RectTransform>().anchoredPosition = background.GetComponent<RectTransform>().anchoredPosition;
-
-            if (null != TalkEndCallback)
-            {
-                TalkEndCallback();
-            }
         }
 
         void Update()

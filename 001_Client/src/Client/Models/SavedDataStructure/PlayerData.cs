@@ -241,8 +241,8 @@ namespace Client.Models.SavedDataStructure {
                 return true;
             }
             TimeSpan span = TimeSpan.FromSeconds(pTime);
-            // < 1day
-            if (pTime < TimeSpan.SecondsPerDay)
+            // < 1hour
+            if (pTime < TimeSpan.SecondsPerHour)
             {
                 info = span.ToCustomString("[m]:[s]");
 

@@ -91,6 +91,7 @@ public class MonsterTalkController : MonoBehaviour
         if (monsterTalk != null && talkType != TalkType.Hurt)
         {
             Destroy(monsterTalk.gameObject);
+            TalkEnd();
         }
 
         if (!Singleton<GamePlayData>.Instance.MonsterTalkType) return;
