@@ -90,9 +90,8 @@ namespace GameServer
 				}
 				else if (path == RESTORE_PATH && request.HttpMethod == "GET")
 				{
-					// The envelope is the raw query value "request={...}"; '+' in it is Base64, not a space.
-					string query = request.Url.Query;
-					string envelope = Uri.UnescapeDataString(query.Substring(query.IndexOf("request=") + "request=".Length));
+					// The envelope is the query value "request", decoded as a web server decodes a query.
+					string envelope = request.QueryString["request"];
 					string json;
 					backups.TryGetValue((string)ReadEnvelope(envelope)["PlayerId"], out json);
 					reply = new RestorePlayerDataResponseDTO(json ?? string.Empty);

@@ -84,12 +84,13 @@ namespace Game.Tests
 			BootTo("LogIn");
 			NetworkFactory.Manufacture(TransmissionMode.REMOTE_SERVER);
 			PlayerData player = RuntimeDataHolder.Instance.PlayerData;
-			player.SetID("cloud-1");
+			// The restore request for this id encodes with a '+', which the query must carry escaped.
+			player.SetID("cloud-2");
 			player.AddWeapon("10102", 1);
 
 			Backup(player);
-			Restore("cloud-1");
-			Assert.Equal("cloud-1", restored.ID);
+			Restore("cloud-2");
+			Assert.Equal("cloud-2", restored.ID);
 			Assert.True(restored.HasWeapon("10102"));
 
 			Restore("nobody");

@@ -94,8 +94,8 @@ namespace EvtaRio.Library.DataTransmission
         }
 
         /// <summary>
-        /// POST sends the serialized DTO as a UTF-8 JSON body; GET puts it into the request query
-        /// parameter, as route?request={"Message":"..."}; other methods throw
+        /// POST sends the serialized DTO as a UTF-8 JSON body; GET puts it, escaped, into the request
+        /// query parameter, as route?request={"Message":"..."}; other methods throw
         /// NotSupportedException.
         /// </summary>
         private UnityWebRequest CreateWebRequest(string pUri, HTTPMethodType pMethod, PlainTextRequestDTO pTextRequestDTO)
@@ -114,7 +114,7 @@ namespace EvtaRio.Library.DataTransmission
                     break;
                 case HTTPMethodType.GET:
 
-                    string uri = string.Format("{0}?request={1}", pUri, pTextRequestDTO.Serialize());
+                    string uri = string.Format("{0}?request={1}", pUri, Uri.EscapeDataString(pTextRequestDTO.Serialize()));
                     request = UnityWebRequest.Get(uri);
 
                     break;
