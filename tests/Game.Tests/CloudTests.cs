@@ -45,9 +45,9 @@ namespace Game.Tests
 		}
 
 		// Runs frames, giving real HTTP replies time to arrive, until the condition holds.
-		protected void Until(Func<bool> pDone)
+		protected void Until(Func<bool> pDone, int pFrames = 1000)
 		{
-			for (int i = 0; i < 1000 && !pDone(); i++) { Engine.Step(); Thread.Sleep(5); }
+			for (int i = 0; i < pFrames && !pDone(); i++) { Engine.Step(); Thread.Sleep(5); }
 			Assert.True(pDone());
 		}
 
@@ -95,6 +95,28 @@ namespace Game.Tests
 
 			Restore("nobody");
 			Assert.Null(restored);
+		}
+
+		[Fact]
+		public void Http_TimeoutWithoutResendCallsTheTimeoutCallback()
+		{
+			// A listener that takes the connection and never answers.
+			var silent = new TcpListener(IPAddress.Loopback, 0);
+			silent.Start();
+			try
+			{
+				Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://" + silent.LocalEndpoint + "/");
+				BootTo("LogIn");
+				NetworkFactory.Manufacture(TransmissionMode.Http);
+				bool timedOut = false;
+				((HTTPHandler)TransmissionHandler.Instance.Transmitter).RequestTimeoutCallback = () => timedOut = true;
+				CloudDataHelper.Restore("cloud-2", pPlayer => { });
+				Until(() => timedOut, 3000);
+			}
+			finally
+			{
+				silent.Stop();
+			}
 		}
 
 		[Fact]

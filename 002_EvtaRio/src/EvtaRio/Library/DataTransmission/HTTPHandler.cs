@@ -30,7 +30,7 @@ namespace EvtaRio.Library.DataTransmission
         private Dictionary<int, string> webSiteDictionary;
         /// <summary>
         /// When true, a timed-out request starts again with the same data and no limit on attempts;
-        /// when false, a timeout ends without a callback.
+        /// when false, a timeout calls RequestTimeoutCallback.
         /// </summary>
         private bool isResendForever;
         private const string REQUEST_TIMEOUT = "Request timeout";
@@ -84,6 +84,10 @@ namespace EvtaRio.Library.DataTransmission
                     {                        
                         Debug.Log("[Timeout] Resend again.");
                         coroutineRunner.StartCoroutine(Request(pUri, pMethod, pRequestData, pReceivedCallback));
+                    }
+                    else if (RequestTimeoutCallback != null)
+                    {
+                        RequestTimeoutCallback();
                     }
                 }
                 else
