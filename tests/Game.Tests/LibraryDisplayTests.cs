@@ -28,6 +28,13 @@ namespace Game.Tests
 			display.DeactivateMismatch(1, 2);
 			display.SetActive(2, true);
 			Assert.Equal((false, true, true), (a.activeSelf, b.activeSelf, c.activeSelf));
+			// An empty slot in the old group is skipped, and a controller without groups ignores every key.
+			display.DeactivateMismatch(3, 1);
+			Assert.False(c.activeSelf);
+			var empty = new GameObject("Empty").AddComponent<DisplayController>();
+			empty.SetActive(1, true);
+			empty.DeactivateAll();
+			empty.DeactivateMismatch(1, 2);
 
 			var group = root.GetComponent<GameObjectGroup>();
 			GameObject forced = group.GetGameObject(Part.F);

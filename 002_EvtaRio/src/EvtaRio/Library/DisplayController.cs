@@ -25,11 +25,11 @@ namespace EvtaRio.Library
 
         void Awake()
         {
+            handlerDictionary = new Dictionary<int, GameObject[]>();
             if (Handlers == null || Handlers.Length == 0)
             {
                 return;
             }
-            handlerDictionary = new Dictionary<int, GameObject[]>();
             for (int index = 0; index < Handlers.Length; ++index)
             {
                 // Dictionary.Add throws ArgumentException if two handlers share a key.
@@ -69,8 +69,8 @@ namespace EvtaRio.Library
                 {
                     GameObject displayObject = oldDisplayObjects[index];
                     // The comparison is by object reference, so a cloned object does not count as
-                    // shared.
-                    if (IsMatch(displayObject, newDisplayObjects))
+                    // shared. Destroyed objects are skipped, as in the group helper below.
+                    if (displayObject == null || IsMatch(displayObject, newDisplayObjects))
                     {
                         continue;
                     }
