@@ -83,13 +83,13 @@ public class HorizontalScrollSnap : MonoBehaviour
 
         listToggle = ToggleRoot.GetComponentsInChildren<Toggle>();
         listToggleImage = new Image[listToggle.Length];
-        for (int i = 0; i < ToggleRoot.childCount; i++)
+        for (int i = 0; i < listToggle.Length; i++)
         {
             listToggleImage[i] = listToggle[i].GetComponent<Image>();
         }
 
-        // Jumps to page 0 with no animation and refreshes the buttons and indicators.
-        SetPage(0, false);
+        // Jumps to the starting page with no animation and refreshes the buttons and indicators.
+        SetPage(StartingScreen, false);
     }
 
     void Update()

@@ -94,6 +94,7 @@ namespace Game.Tests
 				images[i] = toggle.AddComponent<Image>();
 				toggle.AddComponent<Toggle>();
 			}
+			new GameObject("Label").transform.SetParent(snap.ToggleRoot); // a child that is no toggle
 			snap.LastPageButton = new GameObject("Last");
 			snap.NextPageButton = new GameObject("Next");
 			Func<string> state = () => snap.CurrentScreen + " " + scroll.horizontalNormalizedPosition + " " + snap.LastPageButton.activeSelf + " " + snap.NextPageButton.activeSelf + " " + Array.FindIndex(images, im => im.color.Equals(Color.black));
