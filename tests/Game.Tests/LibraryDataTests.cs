@@ -2,6 +2,7 @@
 // wallet and bounded values, cryptography.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using EvtaRio.Library;
 using EvtaRio.Library.Cryptography;
@@ -83,6 +84,19 @@ namespace Game.Tests
 
 			Assert.Throws<ProbabilityNotReachHundredPercentageException>(() =>
 				JsonConvert.DeserializeObject<Packed>("{\"Drops\":\"{\\\"a\\\":\\\"60\\\",\\\"b\\\":\\\"30\\\"}\"}"));
+
+			// Chances keep the data's decimal point on a device whose culture writes a decimal comma.
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				read = JsonConvert.DeserializeObject<Packed>("{\"Drops\":\"{\\\"a\\\":\\\"62.5\\\",\\\"b\\\":\\\"37.5\\\"}\"}");
+				Assert.Equal(new[] { 62.5f, 37.5f }, read.Drops.ConvertAll(p => p.Probability));
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 
 		[Fact]

@@ -6,6 +6,7 @@
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace EvtaRio.Library
 {
@@ -53,9 +54,9 @@ namespace EvtaRio.Library
 			List<ProbabilityItem> resultList = new List<ProbabilityItem>();
 			foreach(KeyValuePair<string, string> item in dictionary)
 			{
-				// float.Parse uses the current culture, so a chance that is not a number throws a
-				// FormatException.
-				float probability = float.Parse(item.Value);
+				// Chances are read with the data's decimal point whatever the device's culture, and a
+				// chance that is not a number throws a FormatException.
+				float probability = float.Parse(item.Value, CultureInfo.InvariantCulture);
 				resultList.Add(new ProbabilityItem(probability, item.Key));
 			}
 
