@@ -22,6 +22,11 @@ namespace DG.Tweening
 			tweens.Add(pTween);
 		}
 
+		internal static void Remove(Tween pTween)
+		{
+			tweens.Remove(pTween);
+		}
+
 		// Tweens made during this pass (e.g. in a completion) start on the next frame.
 		private static void Update()
 		{

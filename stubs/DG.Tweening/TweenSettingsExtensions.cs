@@ -1,5 +1,5 @@
 // Stand-in for DOTween's TweenSettingsExtensions (ease, time mode, callbacks; each returns the same
-// tween for chaining) and TweenExtensions (Pause, Play).
+// tween for chaining) and TweenExtensions (Pause, Play, Kill).
 namespace DG.Tweening
 {
 	public static class TweenSettingsExtensions
@@ -48,6 +48,13 @@ namespace DG.Tweening
 		{
 			t.isPlaying = true;
 			return t;
+		}
+
+		// Stops the tween where it is and drops it, without calling its completion.
+		public static void Kill(this Tween t)
+		{
+			t.isPlaying = false;
+			TweenManager.Remove(t);
 		}
 	}
 }

@@ -263,6 +263,17 @@ namespace Game.Tests
 			Engine.Step(40);
 			Assert.True(Vector3.Distance(new Vector3(0, 0, 10), camera.transform.position) < 1e-3f);
 			Assert.Same(next, follower.followTarget);
+
+			// A new move or follow replaces a move still under way: its completion never follows the old target.
+			follower.MoveTo(target, 1f);
+			Engine.Step(10);
+			follower.MoveTo(next, 1f);
+			Engine.Step(25);
+			Assert.Null(follower.followTarget);
+			follower.StartFollow(target);
+			Engine.Step(40);
+			Assert.Same(target, follower.followTarget);
+			Assert.Equal(new Vector3(5, 2, -7), camera.transform.position);
 		}
 
 		[Fact]

@@ -3,7 +3,7 @@
  * DOTween move and then resumes following. StartFollow places the camera through CameraUtility at
  * DistanceWithTarget and stores the resulting offset, which LateUpdate reapplies each frame.
  * MoveTo drops the current target, tweens toward the new one and calls StartFollow when the tween
- * completes.
+ * completes. A new MoveTo or StartFollow kills a move still under way.
  */
 using DG.Tweening;
 using EvtaRio.Library;
@@ -33,6 +33,11 @@ namespace Gunplay.Game
 
         public void StartFollow(Transform pTarget, Camera camera = null)
         {
+            if (null != moveTween)
+            {
+                moveTween.Kill();
+                moveTween = null;
+            }
             if (null != camera)
             {
                 MainCamera = camera;
@@ -78,6 +83,10 @@ namespace Gunplay.Game
                 return;
             }
             StopFollow();
+            if (null != moveTween)
+            {
+                moveTween.Kill();
+            }
             Vector3 cameraPos = CameraUtility.GetCameraPositionWillLookTargetAtCenter(MainCamera, pTarget, DistanceWithTarget);
             Vector3 charOriginalPos = pTarget.position;
             moveTween = MainCamera.transform.DOMove(cameraPos, Seconds, false);
