@@ -31,9 +31,9 @@ public class HUDFPS : MonoBehaviour
     {
         // The interval uses scaled time, so a slowed timeScale stretches the update period.
         timeleft -= Time.deltaTime;
-        // deltaTime is scaled, so timeScale / deltaTime gives the real rate. For example, at
-        // timeScale 0.5 a real 1/60 s frame has deltaTime 1/120, and 0.5 × 120 = 60.
-        accum += Time.timeScale / Time.deltaTime;
+        // The rate is taken from the unscaled frame time, so a slowed or paused timeScale still
+        // gives the real rate: a real 1/60 s frame counts as 60 even at timeScale 0.
+        accum += 1f / Time.unscaledDeltaTime;
         ++frames;
 
         if (timeleft <= 0.0)

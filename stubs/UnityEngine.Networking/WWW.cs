@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's WWW: a GET started at construction over the HTTP transport of
 // UnityWebRequest (same GAME_SERVER_URL redirection); isDone turns true once the reply is in, and a
-// coroutine may also yield on it.
+// coroutine may also yield on it. Dispose aborts a download still under way.
 using System.Collections.Generic;
 using System.Text;
 using System.Threading;
@@ -9,8 +9,9 @@ using UnityEngine.Networking;
 
 namespace UnityEngine
 {
-	public class WWW : CustomYieldInstruction
+	public class WWW : CustomYieldInstruction, System.IDisposable
 	{
+		private readonly CancellationTokenSource cancel = new CancellationTokenSource();
 		private readonly Task<WebResult> task;
 		private WebResult result;
 
@@ -19,7 +20,7 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			this.url = url;
-			task = WebTransport.Send(url, "GET", null, new Dictionary<string, string>(), 0, new CancellationTokenSource());
+			task = WebTransport.Send(url, "GET", null, new Dictionary<string, string>(), 0, cancel);
 		}
 
 		public bool isDone
@@ -57,6 +58,12 @@ namespace UnityEngine
 		public int bytesDownloaded
 		{
 			get { return bytes.Length; }
+		}
+
+		public void Dispose()
+		{
+			cancel.Cancel();
+			cancel.Dispose();
 		}
 	}
 }

@@ -64,6 +64,7 @@ namespace EvtaRio.Library
             }
             else
             {
+                LifeTime = 0;
                 for (int i = 0; i < ParticleSystems.Length; i++)
                 {
                     if (!ParticleSystems[i].main.loop)

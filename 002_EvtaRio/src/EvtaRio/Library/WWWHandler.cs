@@ -76,6 +76,7 @@ namespace EvtaRio.Library
                     pDisconnectCallback();
                 }                
             }
+            fileStreaming.Dispose();
         }
     }
 }
