@@ -30,7 +30,7 @@ namespace EvtaRio.Library.DataTransmission
         private Dictionary<int, string> webSiteDictionary;
         /// <summary>
         /// When true, a timed-out request starts again with the same data and no limit on attempts;
-        /// when false, a timeout ends without a callback.
+        /// when false, a timeout calls RequestTimeoutCallback.
         /// </summary>
         private bool isResendForever;
         private const string REQUEST_TIMEOUT = "Request timeout";
@@ -85,6 +85,10 @@ namespace EvtaRio.Library.DataTransmission
                         Debug.Log("[Timeout] Resend again.");
                         coroutineRunner.StartCoroutine(Request(pUri, pMethod, pRequestData, pReceivedCallback));
                     }
+                    else if (RequestTimeoutCallback != null)
+                    {
+                        RequestTimeoutCallback();
+                    }
                 }
                 else
                 {
@@ -94,8 +98,8 @@ namespace EvtaRio.Library.DataTransmission
         }
 
         /// <summary>
-        /// POST sends the serialized DTO as a UTF-8 JSON body; GET puts it into the request query
-        /// parameter, as route?request={"Message":"..."}; other methods throw
+        /// POST sends the serialized DTO as a UTF-8 JSON body; GET puts it, escaped, into the request
+        /// query parameter, as route?request={"Message":"..."}; other methods throw
         /// NotSupportedException.
         /// </summary>
         private UnityWebRequest CreateWebRequest(string pUri, HTTPMethodType pMethod, PlainTextRequestDTO pTextRequestDTO)
@@ -114,7 +118,7 @@ namespace EvtaRio.Library.DataTransmission
                     break;
                 case HTTPMethodType.GET:
 
-                    string uri = string.Format("{0}?request={1}", pUri, pTextRequestDTO.Serialize());
+                    string uri = string.Format("{0}?request={1}", pUri, Uri.EscapeDataString(pTextRequestDTO.Serialize()));
                     request = UnityWebRequest.Get(uri);
 
                     break;
