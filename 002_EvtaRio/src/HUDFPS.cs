@@ -40,8 +40,7 @@ public class HUDFPS : MonoBehaviour
         {
             // This is the mean of per-frame rates: one frame at 60 and one at 30 give 45.
             float _fps = accum / frames;
-            string format = System.String.Format("{0:F2}", _fps);
-            uiText.text = format;
+            uiText.text = System.String.Format("{0:F2}", _fps);
 
             // Below 10 shows red, from 10 to below 30 yellow, and 30 or more green.
             if (_fps < 10)

@@ -21,8 +21,7 @@ namespace EvtaRio.Library
 
             var uri = GetAssetBundleURI(pIsLocalFile);
             var basicPath = GetAssetBundleBasePath(pIsLocalFile);
-            var assetBundleRoot = ASSET_BUNDLE_ROOT;            
-            var path = uri + basicPath + assetBundleRoot + pFile;            
+            var path = uri + basicPath + ASSET_BUNDLE_ROOT + pFile;            
             Debug.Log("Path: " + path);
             return path;
         }

@@ -29,8 +29,7 @@ namespace EvtaRio.Library
 		{
 			// A token that is not a string fails this cast with an InvalidCastException.
 			string data = (string)reader.Value;
-			Dictionary<string, int> resultDictionary = JsonConvert.DeserializeObject<Dictionary<string, int>>(data);
-			return resultDictionary;
+			return JsonConvert.DeserializeObject<Dictionary<string, int>>(data);
 		}
 
 		public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)

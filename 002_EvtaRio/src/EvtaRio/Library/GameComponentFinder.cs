@@ -18,8 +18,7 @@ namespace EvtaRio.Library
 				Debug.LogError ("Can't find GameObject: " + pGameObjectName);
 				return default(T);
 			}
-			T component = gameObject.GetComponent<T> ();
-			return component;
+			return gameObject.GetComponent<T> ();
 		}
 	}
 }

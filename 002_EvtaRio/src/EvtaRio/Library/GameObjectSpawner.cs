@@ -26,7 +26,7 @@ namespace EvtaRio.Library
 			
 		public static GameObject Spawn (GameObject pPrefab, Transform pParent, Vector3 pPosition, Vector3 pScale)
 		{
-			GameObject item = GameObject.Instantiate (pPrefab) as GameObject;
+			GameObject item = GameObject.Instantiate (pPrefab);
 			// Position and scale are set after parenting, so they are local to pParent.
 			item.transform.SetParent (pParent);
 			item.transform.localPosition = pPosition;
@@ -103,8 +103,7 @@ namespace EvtaRio.Library
 				Debug.LogError("Fail to load " + pPath);
 			}
 
-			GameObject prefab = gameObjectPrefab as GameObject;
-			return prefab;
+			return gameObjectPrefab as GameObject;
 		}
 	}
 }

@@ -78,8 +78,7 @@ namespace EvtaRio.Library
                 throw new KeyNotFoundException(string.Format("Can't find key '{0}' in container", dataType));
             }
             // The cast cannot fail, because tables are only stored under their own element type.
-            GameSettingDataDictionary<T> dataDictionary = (GameSettingDataDictionary<T>)DataTypeDictionarySet[dataType];
-            return dataDictionary;
+            return (GameSettingDataDictionary<T>)DataTypeDictionarySet[dataType];
         }
     }
 }

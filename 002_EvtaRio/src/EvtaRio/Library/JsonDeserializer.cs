@@ -102,8 +102,7 @@ namespace EvtaRio.Library
 			System.Type type = pData.GetType();
 			// GetField finds only a public field named ID, not a property.
 			FieldInfo field = type.GetField(ID);
-			object value = field.GetValue(pData);
-			return value;
+			return field.GetValue(pData);
 		}
 	}
 }

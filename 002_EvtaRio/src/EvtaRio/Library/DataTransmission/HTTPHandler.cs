@@ -111,8 +111,8 @@ namespace EvtaRio.Library.DataTransmission
 
                     request = new UnityWebRequest(pUri, HTTPMethodType.POST.ToString());
                     byte[] jsonToSend = new System.Text.UTF8Encoding().GetBytes(pTextRequestDTO.Serialize());
-                    request.uploadHandler = (UploadHandler)new UploadHandlerRaw(jsonToSend);
-                    request.downloadHandler = (DownloadHandler)new DownloadHandlerBuffer();
+                    request.uploadHandler = new UploadHandlerRaw(jsonToSend);
+                    request.downloadHandler = new DownloadHandlerBuffer();
                     request.SetRequestHeader("Content-Type", "application/json");
 
                     break;
