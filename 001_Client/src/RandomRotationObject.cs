@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class RandomRotationObject : MonoBehaviour
 {
-    private float LastTime;
+    private float lastAngle;
 
     // Use this for initialization
     void Start ()
@@ -19,12 +19,12 @@ public class RandomRotationObject : MonoBehaviour
 
     private void RandomRotationTween()
     {
-        int Time = Random.Range(-180, 180);
+        int angle = Random.Range(-180, 180);
 
-        if (LastTime != 0f && Mathf.Abs(Mathf.Abs(Time) - Mathf.Abs(LastTime)) < 45f)
-            Time = Time > 0 ? Time + 45 : Time - 45;
+        if (lastAngle != 0f && Mathf.Abs(Mathf.Abs(angle) - Mathf.Abs(lastAngle)) < 45f)
+            angle = angle > 0 ? angle + 45 : angle - 45;
 
-        LastTime = Time;
-		gameObject.transform.DOLocalRotate(new Vector3(0f, Time, 0f), Random.Range(0.4f, 0.8f)).SetEase(Ease.InOutCubic).OnComplete(RandomRotationTween);
+        lastAngle = angle;
+		gameObject.transform.DOLocalRotate(new Vector3(0f, angle, 0f), Random.Range(0.4f, 0.8f)).SetEase(Ease.InOutCubic).OnComplete(RandomRotationTween);
 	}
 }

@@ -18,14 +18,14 @@ public class SkinMeshBake {
         for (int i = 0; i < vertexLength; i++)
         {
             //得到顶点转化后的坐标信息
-            tmpVertices[i] = CalendarBoneVector3(ref tmpVertices[i], ref boneWeights[i], ref bindposese, ref bones);                                                                                                       
+            tmpVertices[i] = CalculateBoneVector3(ref tmpVertices[i], ref boneWeights[i], ref bindposese, ref bones);                                                                                                       
         }
 
         target.vertices = tmpVertices;
         target.RecalculateBounds();
     }
 
-    static Vector3 CalendarBoneVector3(ref Vector3 vector, ref BoneWeight bw, ref Matrix4x4[] bindposese, ref Transform[] bones)
+    static Vector3 CalculateBoneVector3(ref Vector3 vector, ref BoneWeight bw, ref Matrix4x4[] bindposese, ref Transform[] bones)
     {
         Vector3 vv;
         vv = new Vector3();

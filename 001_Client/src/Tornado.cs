@@ -23,7 +23,7 @@ public class Tornado : MonoBehaviour
 
     [SerializeField]
     private HitMonster.Game.AudioName tornadoAudio;
-    static bool test = false;
+    static bool monsterLocked = false;
     private static AnimationEvent evt = null; 
     // Use this for initialization
     void Awake()
@@ -55,14 +55,14 @@ public class Tornado : MonoBehaviour
     void OnMonsterTrigger(Collider other)
     {
 
-        if (other.gameObject.layer == LayerMask.NameToLayer("MonsterLayer") && !HitType && !test)
+        if (other.gameObject.layer == LayerMask.NameToLayer("MonsterLayer") && !HitType && !monsterLocked)
         {
             if (HitMonster.Feature.GamePlayData.Instance.monsterController.puppetMaster.state == PuppetMaster.State.Dead)
             {
                 return;
             }
             HitType = true;
-            test = true;
+            monsterLocked = true;
 
             HitMonster.Feature.GamePlayData.Instance.monsterController.puppetMaster.state = PuppetMaster.State.Frozen;
             lockTarget.connectedBody = HitMonster.Feature.GamePlayData.Instance.monsterController.puppetMasterHead.GetComponent<Rigidbody>();
@@ -113,6 +113,6 @@ public class Tornado : MonoBehaviour
     void OnDestroy()
     {
         OnTornadoAnimationOver();
-        test = false;
+        monsterLocked = false;
     }
 }

@@ -30,7 +30,7 @@ public class TurretController : MonoBehaviour {
     public GameObject Projectile;
     public Transform FireAnchor;
 
-	private Vector3 vector3;
+	private Vector3 targetPoint;
 
     public AudioSource audioSource;
 	// Use this for initialization
@@ -64,7 +64,7 @@ public class TurretController : MonoBehaviour {
 		if (!startType)
 			return;
 
-		vector3 = pCollider.ClosestPoint (enterTrigger.transform.position);
+		targetPoint = pCollider.ClosestPoint (enterTrigger.transform.position);
 		
 		tweener.Pause ();
         audioSource.Stop();
@@ -116,9 +116,9 @@ public class TurretController : MonoBehaviour {
         }
 
         FlyingObject flyingObject = projectile.GetComponent<FlyingObject>();
-		Debug.Log (FireAnchor.position + "," + vector3);
+		Debug.Log (FireAnchor.position + "," + targetPoint);
 
-		Vector3 a = vector3 - FireAnchor.position;
+		Vector3 a = targetPoint - FireAnchor.position;
 		a = a.normalized;
 		a = new Vector3 (a.x, a.y, 0);
         flyingObject.SetFlightDirection(a);

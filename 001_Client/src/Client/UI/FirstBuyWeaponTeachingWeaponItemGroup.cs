@@ -75,7 +75,7 @@ namespace Client.UI
             PlayerData pPlayerData = RuntimeDataHolder.Instance.PlayerData;
 
             List<WeaponItemData> coinList = new List<WeaponItemData>();
-            List<WeaponItemData> goldList = new List<WeaponItemData>();
+            List<WeaponItemData> diamondList = new List<WeaponItemData>();
             for (int i = 0; i < list.Count; i++)
             {
                 string id = list[i];
@@ -93,14 +93,14 @@ namespace Client.UI
                 }
                 else
                 {
-                    goldList.Add(_WeaponItemData);
+                    diamondList.Add(_WeaponItemData);
                 }
             }
 
             coinList.Sort((WeaponItemData x, WeaponItemData y) => { return x.Main.Price.ToInt().CompareTo(y.Main.Price.ToInt()); });
-            goldList.Sort((WeaponItemData x, WeaponItemData y) => { return x.Main.Price.ToInt().CompareTo(y.Main.Price.ToInt()); });
+            diamondList.Sort((WeaponItemData x, WeaponItemData y) => { return x.Main.Price.ToInt().CompareTo(y.Main.Price.ToInt()); });
 
-            coinList.AddRange(goldList);
+            coinList.AddRange(diamondList);
 
             list = new List<string>();
             for (int i = 0; i < coinList.Count; i++)
@@ -229,8 +229,8 @@ namespace Client.UI
             }
 
             float _width = gridLayoutGroup.cellSize.x;
-            float _width2 = gridLayoutGroup.spacing.x;
-            float _sum = _width * 5f + _width2 * 4;
+            float _spaceWidth = gridLayoutGroup.spacing.x;
+            float _sum = _width * 5f + _spaceWidth * 4;
             _sum *= pages;
 
             RectTransform _rt = gridLayoutGroup.gameObject.GetComponent<RectTransform>();

@@ -44,21 +44,20 @@ namespace Client.UI
             }
         }
 
-        void FaceMouse(Vector3 pStartWorldPosition, Vector3 pEndWorldPosition)
+        void FaceMouse(Vector3 pStartMousePosition, Vector3 pEndMousePosition)
         {
-            pStartWorldPosition.z = 0f;
-            pEndWorldPosition.z = 0f;
+            pStartMousePosition.z = 0f;
+            pEndMousePosition.z = 0f;
 
-            Vector3 pStartMousePosition = ScreenToWorldPosition(pStartWorldPosition);
-            Vector3 pEndMousePosition = ScreenToWorldPosition(pEndWorldPosition);
+            Vector3 startWorldPosition = ScreenToWorldPosition(pStartMousePosition);
+            Vector3 endWorldPosition = ScreenToWorldPosition(pEndMousePosition);
             // 按公式求出夹角
-            InverseRotationFromPosition(pStartWorldPosition, pEndWorldPosition);
+            InverseRotationFromPosition(pStartMousePosition, pEndMousePosition);
         }
 
         private void InverseRotationFromPosition(Vector3 pStartPosition, Vector3 pTargetPosition)
         {
-            Vector3 pEndMousePosition = pTargetPosition;
-            float angle = Mathf.Atan2(pEndMousePosition.x - pStartPosition.x, pEndMousePosition.y - pStartPosition.y) * Mathf.Rad2Deg;
+            float angle = Mathf.Atan2(pTargetPosition.x - pStartPosition.x, pTargetPosition.y - pStartPosition.y) * Mathf.Rad2Deg;
             transform.rotation = Quaternion.Euler(0, 0, -angle);
         }
 

@@ -172,9 +172,9 @@ namespace Client.UI
                 }
             }
 
-            var x = gridLayoutGroup.cellSize.x;
-            var y = gridLayoutGroup.spacing.x;
-            var width = x * RowItemMax + y * (RowItemMax - 1);
+            var itemWidth = gridLayoutGroup.cellSize.x;
+            var spaceWidth = gridLayoutGroup.spacing.x;
+            var width = itemWidth * RowItemMax + spaceWidth * (RowItemMax - 1);
             width *= page;
             var rt = gridLayoutGroup.gameObject.GetComponent<RectTransform>();
             Vector2 vector2 = new Vector2(width, rt.sizeDelta.y);

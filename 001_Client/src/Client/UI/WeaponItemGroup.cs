@@ -71,7 +71,7 @@ namespace Client.UI
             var playerData = RuntimeDataHolder.Instance.PlayerData;
 
             List<WeaponItemData> listCoin = new List<WeaponItemData>();
-            List<WeaponItemData> listSapphire = new List<WeaponItemData>();
+            List<WeaponItemData> listDiamond = new List<WeaponItemData>();
 
             for (int i = 0; i < wList.Count; i++)
             {
@@ -87,13 +87,13 @@ namespace Client.UI
                 }
                 else
                 {
-                    listSapphire.Add(itemData);
+                    listDiamond.Add(itemData);
                 }
             }
 
             listCoin.Sort((x, y) => x.Main.Price.ToInt().CompareTo(y.Main.Price.ToInt()));
-            listSapphire.Sort((x, y) => x.Main.Price.ToInt().CompareTo(y.Main.Price.ToInt()));
-            listCoin.AddRange(listSapphire);
+            listDiamond.Sort((x, y) => x.Main.Price.ToInt().CompareTo(y.Main.Price.ToInt()));
+            listCoin.AddRange(listDiamond);
 
             wList = new List<string>();
             for (int i = 0; i < listCoin.Count; i++)

@@ -419,12 +419,12 @@ namespace HitMonster.Game.Monster
             CheckThrowMoney(value.ToInt());
             PlayAudio(GetMonsterAudio(UnityEngine.Random.Range(0f, 1f) <= 0.8f?GetMonsterAudioList(MonsterAudio.Hit):GetMonsterAudioList(MonsterAudio.RareHit)));
             monsterData.HPData.ChangeValue(value.ToInt());
-            ConfigData RateτnDataByType = GameSettingDataManager.GetData<ConfigData>(ConfigType
+            ConfigData criticalStrikeConfig = GameSettingDataManager.GetData<ConfigData>(ConfigType
                 .Critical_Strike.ToString());
 
             EventCenter.Notify(GameEvent.MONSTER_HURT,
                 new Notification<bool>(UnityEngine.Random.Range(0, 100) <=
-                                       RateτnDataByType.Setting.ToFloat()));
+                                       criticalStrikeConfig.Setting.ToFloat()));
 
             if (monsterData.HPData.Value <= 0)
             {
