@@ -162,7 +162,7 @@ namespace Client.UI
             var monsterIDs = Singleton<GameData>.Instance.GetMonsterGroupIDs((MonsterGroup)CurrentGroup);
             if (null != monsterIDs)
             {
-                MonsterDataList monsterData = Singleton<GameData>.Instance.GetMonsterData(monsterIDs[0] as string);
+                MonsterDataList monsterData = Singleton<GameData>.Instance.GetMonsterData(monsterIDs[0]);
                 EventCenter.Notify(GameEvent.BOOK_SELECT_MONSTER, new Notification<MonsterDataList>(monsterData));
             }
 
@@ -291,7 +291,7 @@ namespace Client.UI
         {
             // Assumes every BOOK_SELECT_MONSTER payload is a Notification<MonsterDataList>.
             Notification<MonsterDataList> noti = data as Notification<MonsterDataList>;
-            MonsterDataList monsterData = noti.Parameter as MonsterDataList;
+            MonsterDataList monsterData = noti.Parameter;
             UpdateSelectedMonster(monsterData);
         }
 

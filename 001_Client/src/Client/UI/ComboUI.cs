@@ -11,7 +11,6 @@ using Client.Models.GameSettingData;
 using Client.Models.SavedDataStructure;
 using HitMonster.Game;
 using EvtaRio.Library;
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -83,13 +82,13 @@ namespace Client.UI
 
             // When it fires, the callback hides the canvas, zeroes the count and unregisters
             // itself.
-            comboTime = new CountDownTimer(comboContinuedTime, new Action(() =>
+            comboTime = new CountDownTimer(comboContinuedTime, () =>
             {
                 thisCanvas.alpha = 0f;
                 comboNum = 0;
                 MonoBehaviorSingleton<TimerManager>.Instance.RemoveHeartbeat(comboTime);
                 comboTime = null;
-            }));
+            });
             MonoBehaviorSingleton<TimerManager>.Instance.AddHeartbeat(comboTime);
         }
 

@@ -97,8 +97,8 @@ namespace Client.UI
                 }
             }
 
-            coinList.Sort((WeaponItemData x, WeaponItemData y) => { return x.Main.Price.ToInt().CompareTo(y.Main.Price.ToInt()); });
-            diamondList.Sort((WeaponItemData x, WeaponItemData y) => { return x.Main.Price.ToInt().CompareTo(y.Main.Price.ToInt()); });
+            coinList.Sort((WeaponItemData x, WeaponItemData y) => { return x.Main.Price.CompareTo(y.Main.Price); });
+            diamondList.Sort((WeaponItemData x, WeaponItemData y) => { return x.Main.Price.CompareTo(y.Main.Price); });
 
             coinList.AddRange(diamondList);
 

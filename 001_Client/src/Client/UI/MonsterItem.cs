@@ -46,7 +46,7 @@ namespace Client.UI
         private void OnSelectMonster(EventData data)
         {
             Notification<MonsterDataList> noti = data as Notification<MonsterDataList>;
-            MonsterDataList monsterData = noti.Parameter as MonsterDataList;
+            MonsterDataList monsterData = noti.Parameter;
             // Compares by ID, so exactly one tile is framed and all the others switch their frame
             // off.
             ItemSelect.enabled = (monsterData.ID == MonsterData.ID);

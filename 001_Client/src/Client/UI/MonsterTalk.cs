@@ -31,7 +31,7 @@ namespace Client.UI
             base.gameObject.GetComponent<PersistentAlignAnchor>().SetAnchor(_transform, null, false);
             TalkEndCallback = _action;
 
-            if (UnityEngine.Random.Range(0, 2).ToInt() == 0)
+            if (UnityEngine.Random.Range(0, 2) == 0)
             {
                 background.GetComponent<RectTransform>().transform.localScale = new Vector3(-1, 1, 1);
                 background.GetComponent<RectTransform>().anchoredPosition = new Vector2(background.GetComponent<RectTransform>().rect.width / -2, 0);

@@ -91,8 +91,8 @@ namespace Client.UI
                 }
             }
 
-            listCoin.Sort((x, y) => x.Main.Price.ToInt().CompareTo(y.Main.Price.ToInt()));
-            listDiamond.Sort((x, y) => x.Main.Price.ToInt().CompareTo(y.Main.Price.ToInt()));
+            listCoin.Sort((x, y) => x.Main.Price.CompareTo(y.Main.Price));
+            listDiamond.Sort((x, y) => x.Main.Price.CompareTo(y.Main.Price));
             listCoin.AddRange(listDiamond);
 
             wList = new List<string>();

@@ -144,11 +144,11 @@ namespace Client.UI
             {
                 if (group == i)
                 {
-                    (listToggle[i] as Selectable).image.sprite = UIManager.GetUIIcon("UI_Button04");
+                    listToggle[i].image.sprite = UIManager.GetUIIcon("UI_Button04");
                 }
                 else
                 {
-                    (listToggle[i] as Selectable).image.sprite = UIManager.GetUIIcon("UI_Button05");
+                    listToggle[i].image.sprite = UIManager.GetUIIcon("UI_Button05");
                 }
             }
         }

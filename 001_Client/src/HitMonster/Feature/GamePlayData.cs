@@ -24,11 +24,11 @@ namespace HitMonster.Feature
 
         public GameHUD gameHUD;
 
-        public int TempPlayerMoney = (int)PlayerDataHelper.GetResourceAmount(RuntimeDataHolder.Instance.PlayerData, ResourceType.COIN);
+        public int TempPlayerMoney = PlayerDataHelper.GetResourceAmount(RuntimeDataHolder.Instance.PlayerData, ResourceType.COIN);
 
         public int TempMoney;
 
-        public int TempPlayerDiamond = (int)PlayerDataHelper.GetResourceAmount(RuntimeDataHolder.Instance.PlayerData, ResourceType.DIAMOND);
+        public int TempPlayerDiamond = PlayerDataHelper.GetResourceAmount(RuntimeDataHolder.Instance.PlayerData, ResourceType.DIAMOND);
 
         public string MonsterID = "1";
 

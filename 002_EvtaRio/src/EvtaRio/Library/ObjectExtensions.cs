@@ -14,11 +14,6 @@ namespace EvtaRio.Library
 			return int.Parse(pValue, CultureInfo.InvariantCulture);
 		}
 
-		public static int ToInt(this int pValue)
-		{
-			return pValue;
-		}
-
 		public static int ToInt(this float pValue)
 		{
 			return (int)pValue;
@@ -40,11 +35,6 @@ namespace EvtaRio.Library
 		}
 
 		public static float ToFloat(this int pValue)
-		{
-			return pValue;
-		}
-
-		public static float ToFloat(this float pValue)
 		{
 			return pValue;
 		}

@@ -559,7 +559,7 @@ namespace HitMonster.Game.Monster
             if (puppetMaster.state == PuppetMaster.State.Alive)
             {
                 puppetMaster.Kill(puppetMaster.stateSettings);
-                monsterData.HPData.SetValue(0.0f.ToInt());
+                monsterData.HPData.SetValue(0);
             }
             else
             {
@@ -880,7 +880,7 @@ namespace HitMonster.Game.Monster
 
         void CheckThrowMoney(int DamageValue)
         {
-            var RainbowMoney = monsterData.MaxMoney.ToInt(); //彩虹金幣數量
+            var RainbowMoney = monsterData.MaxMoney; //彩虹金幣數量
             var rainbowMoneyMoreDamage = RainbowMoney / monsterData.HPData.MaxValue.ToFloat(); //彩虹金幣傷害顯示比率
             DamageValue = DamageValue * -1;
             DamageValue += TempInsufficientThrowMoneyDamage;
@@ -908,7 +908,7 @@ namespace HitMonster.Game.Monster
                     Singleton<GamePlayData>.Instance.gameHUD.ThrowMoney(GoldType.Gold, 1);
                 }
 
-                var DezimalValue = (DamageValue.ToFloat() * rainbowMoneyMoreDamage.ToFloat()).ToFloat() % 1;
+                var DezimalValue = (DamageValue.ToFloat() * rainbowMoneyMoreDamage) % 1;
                 if (DezimalValue > 0f)
                 {
                     TempInsufficientThrowMoneyDamage +=
@@ -924,8 +924,8 @@ namespace HitMonster.Game.Monster
             var delyTime = 1.0f / DamageValue.ToFloat();
             Singleton<GamePlayData>.Instance.TempMoney += (DamageValue * GameSettingDataManager.GetData<ConfigData>(
                 ConfigType
-                    .Rainbow_Money_Currency.ToString()).Setting.ToInt()).ToInt();
-            for (int i = 0; i < DamageValue.ToInt(); i++)
+                    .Rainbow_Money_Currency.ToString()).Setting.ToInt());
+            for (int i = 0; i < DamageValue; i++)
             {
                 TotalThrowMoney += 1;
                 Singleton<GamePlayData>.Instance.gameHUD.ThrowMoney(GoldType.Rainbow,

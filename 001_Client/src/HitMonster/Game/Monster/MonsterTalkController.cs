@@ -78,7 +78,7 @@ public class MonsterTalkController : MonoBehaviour
 
         if (!Singleton<GamePlayData>.Instance.MonsterTalkType) return;
         talkType = TalkType.Idle;
-        CreatorTalk(LocalizationManager.Instance.GetLocalizedString(monsterData.ProvocativeTextIDs[UnityEngine.Random.Range(0, monsterData.ProvocativeTextIDs.Length).ToInt()].ToInt()));
+        CreatorTalk(LocalizationManager.Instance.GetLocalizedString(monsterData.ProvocativeTextIDs[UnityEngine.Random.Range(0, monsterData.ProvocativeTextIDs.Length)].ToInt()));
 
     }
 
@@ -97,11 +97,11 @@ public class MonsterTalkController : MonoBehaviour
         if (!Singleton<GamePlayData>.Instance.MonsterTalkType) return;
 
         var percentage = GameSettingDataManager.GetData<ConfigData>(ConfigType.Monster_Hurt_Talk_Proportion.ToString()).Setting.ToFloat();
-        if ((UnityEngine.Random.Range(0, 100).ToFloat() / 100).ToFloat() <= percentage)
+        if (UnityEngine.Random.Range(0, 100).ToFloat() / 100 <= percentage)
         {
             if (monsterTalk != null && talkType == TalkType.Hurt) return;
             talkType = TalkType.Hurt;
-            CreatorTalk(LocalizationManager.Instance.GetLocalizedString(monsterData.HurtTextIDs[UnityEngine.Random.Range(0, monsterData.HurtTextIDs.Length).ToInt()].ToInt()));
+            CreatorTalk(LocalizationManager.Instance.GetLocalizedString(monsterData.HurtTextIDs[UnityEngine.Random.Range(0, monsterData.HurtTextIDs.Length)].ToInt()));
         }
     }
 
@@ -116,7 +116,7 @@ public class MonsterTalkController : MonoBehaviour
             Destroy(monsterTalk.gameObject);
         }
         talkType = TalkType.Dead;
-        CreatorTalk(LocalizationManager.Instance.GetLocalizedString(monsterData.DeadTextIDs[UnityEngine.Random.Range(0, monsterData.DeadTextIDs.Length).ToInt()].ToInt()));
+        CreatorTalk(LocalizationManager.Instance.GetLocalizedString(monsterData.DeadTextIDs[UnityEngine.Random.Range(0, monsterData.DeadTextIDs.Length)].ToInt()));
     }
 
     private void TalkIng()
