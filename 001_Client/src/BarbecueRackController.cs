@@ -150,8 +150,7 @@ public class BarbecueRackController : MonoBehaviour
                 gameObject.transform.Find("stick"), true);
             Singleton<GamePlayData>.Instance.monsterController.animator.gameObject.transform.localEulerAngles =
                 new Vector3(-180, 90, 0);
-            Vector3 vector3 = new Vector3(0f, 1, 0);
-            Singleton<GamePlayData>.Instance.monsterController.animator.gameObject.transform.localPosition = vector3;
+            Singleton<GamePlayData>.Instance.monsterController.animator.gameObject.transform.localPosition = new Vector3(0f, 1, 0);
             Singleton<GamePlayData>.Instance.monsterController.animator.enabled = true;
 
             enterTrigger.gameObject.transform.DOMoveX(0, 1.5f);

@@ -22,7 +22,6 @@ public class MouseDownToShowHidGameObject : MonoBehaviour
             Debug.DrawRay(ray.origin, ray.direction * 100, Color.red, 4);
 
             RaycastHit hitInfo;
-            var layerMask = 1 << LayerMask.NameToLayer("MonsterLayer");
 
             if (Physics.Raycast(ray.origin, ray.direction, out hitInfo))
             {

@@ -541,7 +541,7 @@ public class PlayerController : MonoBehaviour
 
             if (_playerData.ResourceDataContainer.GetAmount((byte)Client.Models.GameSettingData.ResourceType.DIAMOND) >= 15)//破關獎勵也是一百多顆 所以用十五顆當下線
             {               
-                FirstBuyWeaponTeaching _FirstBuyWeaponTeaching = UIManager.GetUI("FirstBuyWeaponTeaching", UIManager.CanvasTarget.NGUICamera) as FirstBuyWeaponTeaching;
+                UIManager.GetUI("FirstBuyWeaponTeaching", UIManager.CanvasTarget.NGUICamera);
             }
         }
     }

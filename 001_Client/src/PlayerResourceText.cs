@@ -42,7 +42,6 @@ public class PlayerResourceText : MonoBehaviour
 
     private void ResourceChange(EventData data)
     {
-        var noInt = data as Notification<int>;
         text.text = Client.Models.DataHelper.PlayerDataHelper.GetResourceAmount(Singleton<RuntimeDataHolder>.Instance.PlayerData, resourceType).ToString();
     }
 

@@ -34,8 +34,7 @@ public class TestSavedDataManager : MonoBehaviour
             Singleton<SavedDataManager>.Instance.GetOrCreateData<TestData>("Test", "player", () =>
             {
                 PrintDebugMessage("Create Default Data.");
-                TestData data = new TestData() { Name = string.Empty, Level = 0 };
-                return data;
+                return new TestData() { Name = string.Empty, Level = 0 };
             }, (pData) =>
             {
                 PrintDebugMessage("Load Done! Data: " + pData.ToDebugMessage());

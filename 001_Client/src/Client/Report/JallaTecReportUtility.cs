@@ -24,8 +24,7 @@ namespace Client.Report
 		}
 
 		public static string GetUserId() {
-			string userID = CMPlaySDKUtils.Instance.getDeviceId();
-			return userID;
+			return CMPlaySDKUtils.Instance.getDeviceId();
 		}
 		
 		public static JallaTecReport CreateBuySituationReport(BuyMotivation pSituation)
@@ -78,8 +77,7 @@ namespace Client.Report
 		private static int GetUnixTimestamp()
 		{
 			DateTime zeroTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-			int timestamp = (int)(DateTime.Now - zeroTime).TotalSeconds;
-			return timestamp;
+			return (int)(DateTime.Now - zeroTime).TotalSeconds;
 		}
 
 		private static PurchaseFlag GetPurchaseFlag(bool pIsFirstPurchase)

@@ -234,8 +234,7 @@ namespace Client.UI
             _sum *= pages;
 
             RectTransform _rt = gridLayoutGroup.gameObject.GetComponent<RectTransform>();
-            Vector2 _val = new Vector2(_sum, _rt.sizeDelta.y);
-            _rt.sizeDelta = _val;
+            _rt.sizeDelta = new Vector2(_sum, _rt.sizeDelta.y);
 
             if (horizontalScrollSnap.enabled)
             {

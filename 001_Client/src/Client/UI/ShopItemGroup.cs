@@ -177,8 +177,7 @@ namespace Client.UI
             var width = itemWidth * RowItemMax + spaceWidth * (RowItemMax - 1);
             width *= page;
             var rt = gridLayoutGroup.gameObject.GetComponent<RectTransform>();
-            Vector2 vector2 = new Vector2(width, rt.sizeDelta.y);
-            rt.sizeDelta = vector2;
+            rt.sizeDelta = new Vector2(width, rt.sizeDelta.y);
 
             if(horizontalScrollSnap.enabled)
             {

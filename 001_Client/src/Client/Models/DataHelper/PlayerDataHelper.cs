@@ -16,8 +16,7 @@ namespace Client.Models.DataHelper
         {
             SavedDataManager.CreateDelegate dg = () =>
             {
-                var playerData = CreateDefaultPlayerData();
-                return playerData;
+                return CreateDefaultPlayerData();
             };
             Singleton<SavedDataManager>.Instance.GetOrCreateData(pSlotName, "player", dg, pDoneCallback);
         }
@@ -25,9 +24,7 @@ namespace Client.Models.DataHelper
 
         public static PlayerData CreateDefaultPlayerData()
         {
-            var data = TextLoader.LoadJsonFile<PlayerData>("DefaultPlayer");
-
-            return data;
+            return TextLoader.LoadJsonFile<PlayerData>("DefaultPlayer");
         }
 
         public static void SendEvent(Client.Models.GameSettingData.ResourceType pResourceType, int pAmount)

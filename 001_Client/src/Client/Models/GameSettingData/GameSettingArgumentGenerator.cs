@@ -7,7 +7,7 @@ namespace Client.Models.GameSettingData
     {
         public static Dictionary<System.Type, string> CreateArgumentsContainer()
         {
-            var map = new Dictionary<System.Type, string>()
+            return new Dictionary<System.Type, string>()
             {
                 { typeof (ConfigData), ConfigData.SETTING_FILE },
                 { typeof (RewardData), RewardData.SETTING_FILE },
@@ -20,7 +20,6 @@ namespace Client.Models.GameSettingData
                 { typeof (MonsterHitData), MonsterHitData.SETTING_FILE },
                 { typeof (ShopData), ShopData.SETTING_FILE },
             };
-            return map;
         }
     }
 }
