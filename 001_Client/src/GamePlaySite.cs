@@ -31,10 +31,10 @@ public class GamePlaySite : MonoBehaviour
         if (collision.impulse.magnitude > GameSettingDataManager.GetData<ConfigData>(ConfigType.DropHurtSpeed.ToString()).Setting.ToFloat())
         {
             Dictionary<string, WeaponItemData> weaponItemContainer = PlayerDataHelper.GetWeaponItemContainer(RuntimeDataHolder.Instance.PlayerData);
-            if (weaponItemContainer.ContainsKey("10101"))
+            if (weaponItemContainer.ContainsKey(PlayerController.defaultWeaponID))
             {
                 audioSource.Play();
-                WeaponItemData weaponItemData = weaponItemContainer["10101"];
+                WeaponItemData weaponItemData = weaponItemContainer[PlayerController.defaultWeaponID];
                 HitUtility.Hit(collision.contacts[0].point, weaponItemData, collision.gameObject, ParticlePrefab, false);
             }
         }

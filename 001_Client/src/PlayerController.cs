@@ -93,7 +93,7 @@ public class PlayerController : MonoBehaviour
         layerMask = 1 << LayerMask.NameToLayer("MonsterLayer");
         DragWeaponlayerMask = 1 << LayerMask.NameToLayer("Weapon");
         FollowMouseObject.SetActive(false);
-        isPassedFirstStage = Singleton<RuntimeDataHolder>.Instance.PlayerData.HasPassStage("10001") ? true : false;
+        isPassedFirstStage = Singleton<RuntimeDataHolder>.Instance.PlayerData.HasPassStage(StageData.FIRST_STAGE_ID) ? true : false;
         if (!isPassedFirstStage)
         {
             controlTeachingUI = UIManager.GetUI("ControlTeachingUI", UIManager.CanvasTarget.NGUICamera) as ControlTeachingUI;

@@ -20,7 +20,7 @@ namespace Client.Network
                     {
                         Dictionary<int, string> websiteDictionary = new Dictionary<int, string>
                         {
-                            {2, MASTER_SERVER_URI }
+                            {(int)ServerType.Cloud, MASTER_SERVER_URI }
                         };
 
                         HTTPHandler transmitter = new HTTPHandler();

@@ -51,7 +51,7 @@ namespace Client.UI
             ToggleRoot.DetachChildren();
         }
 
-        public static List<List<string>> SplitList(List<string> locations, int nSize = 5)
+        public static List<List<string>> SplitList(List<string> locations, int nSize = RowItemMax)
         {
             List<List<string>> list = new List<List<string>>();
             for (int i = 0; i < locations.Count; i += nSize)
@@ -230,7 +230,7 @@ namespace Client.UI
 
             float _width = gridLayoutGroup.cellSize.x;
             float _spaceWidth = gridLayoutGroup.spacing.x;
-            float _sum = _width * 5f + _spaceWidth * 4;
+            float _sum = _width * RowItemMax + _spaceWidth * (RowItemMax - 1);
             _sum *= pages;
 
             RectTransform _rt = gridLayoutGroup.gameObject.GetComponent<RectTransform>();

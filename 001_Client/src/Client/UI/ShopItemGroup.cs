@@ -45,7 +45,7 @@ namespace Client.UI
             ToggleRoot.DetachChildren();
         }
 
-        public static List<List<string>> SplitList(List<string> locations, int nSize = 5)
+        public static List<List<string>> SplitList(List<string> locations, int nSize = RowItemMax)
         {
             var list = new List<List<string>>();
             for (int i = 0; i < locations.Count; i += nSize)

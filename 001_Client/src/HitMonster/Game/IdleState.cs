@@ -48,7 +48,7 @@ namespace HitMonster.Game
 
 			Singleton<GamePlayData>.Instance.playerController = playerController;
 
-			if( Singleton<RuntimeDataHolder>.Instance.PlayerData.HasPassStage( "10001" ) )
+			if( Singleton<RuntimeDataHolder>.Instance.PlayerData.HasPassStage( StageData.FIRST_STAGE_ID ) )
 				AdvertisementsUtility.PlayInterstitialAdvertisement();
 
 		}
