@@ -1,21 +1,6 @@
 using UnityEngine;
 using RootMotion.Dynamics;
 
-
-    public enum MonsterHitDataType
-    {
-        NoneStatus,               //无状态
-        CuttingStatus,            //斩
-        HeavyPressureStatus,      //压
-        CombustionStatus,         //燃烧
-        PoisonStatus,             //毒
-        CorrosionStatus,          //腐蚀
-        ThunderStatus,            //雷
-        DragStatus,               //拖拉
-    }
-
-
-
 public class WeaponHit : MonoBehaviour
 {
     public float hurt;//武器傷害 
