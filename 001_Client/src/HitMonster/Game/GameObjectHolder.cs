@@ -61,8 +61,8 @@ namespace HitMonster.Game
 
 			if (!monsterTextureResource.ContainsKey(textureName))
 			{
-				string WeaponTexturePath = string.Format("{0}{1}", patch, textureName);
-				Texture tex = Resources.Load(WeaponTexturePath) as Texture;
+				string texturePath = string.Format("{0}{1}", patch, textureName);
+				Texture tex = Resources.Load(texturePath) as Texture;
 				monsterTextureResource.Add(textureName, tex);
 			}
 		}
@@ -89,8 +89,8 @@ namespace HitMonster.Game
 
 			if (!monsterMaterialResource.ContainsKey(MaterialName))
 			{
-				string WeaponTexturePath = string.Format("{0}{1}", patch, MaterialName);
-				Material tex = Resources.Load(WeaponTexturePath) as Material;
+				string materialPath = string.Format("{0}{1}", patch, MaterialName);
+				Material tex = Resources.Load(materialPath) as Material;
 				monsterMaterialResource.Add(MaterialName, tex);
 			}
 		}
@@ -106,8 +106,8 @@ namespace HitMonster.Game
 
 			if (!monsterEffectResource.ContainsKey(effectName))
 			{
-				string WeaponTexturePath = string.Format("{0}{1}", MONSTER_EFFECT_PAYCH, effectName);
-				GameObject tex = Resources.Load(WeaponTexturePath) as GameObject;
+				string effectPath = string.Format("{0}{1}", MONSTER_EFFECT_PAYCH, effectName);
+				GameObject tex = Resources.Load(effectPath) as GameObject;
 
 				monsterEffectResource.Add(effectName, tex);
 			}
